@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+ 
+using Microsoft.VisualStudio.DebuggerVisualizers;
+using IXDETO.CodeVisualizer.ObjectSource;
+using IXDETO.CodeVisualizer.Views;
+using System.Data.SqlClient;
+using System.Windows.Forms;
+using System.Runtime.Serialization.Formatters.Binary;
+ 
+namespace IXDETO.CodeVisualizer.Visualizers {
+    public class SqlConnectionVisualizer : DialogDebuggerVisualizer {
+        public static void TestShowVisualizer(object objectToVisualize) {
+            // Hosts the visualizer outside a debugging session for testing; the final true makes
+            // the object replaceable so the transfer path can run.
+            VisualizerDevelopmentHost visualizerHost = new VisualizerDevelopmentHost(objectToVisualize, typeof(SqlConnectionVisualizer), typeof(SqlConnectionVisualizerObjectSource), true);
+            visualizerHost.ShowVisualizer();
+        }
+ 
+        protected override void Show(IDialogVisualizerService windowService, IVisualizerObjectProvider objectProvider) {
+            if (windowService == null) {
+                throw new ArgumentNullException("windowService");
+            }
+            if (objectProvider == null) {
+                throw new ArgumentNullException("objectProvider");
+            }
+
+            SQLQueryOptions sqlCommand = objectProvider.GetObject() as SQLQueryOptions;
+            // When the object source yields anything other than SQLQueryOptions, nothing is shown.
+            if (sqlCommand == null) return;
+
+            FormMainTextEdit f = new FormMainTextEdit();
+            f.Init(sqlCommand.SQLCommand, " - SQL Command Visualizer", sqlCommand.ConnectionString, false, sqlCommand.IsQuery);
+            f.SetLanguage(SupportedLanguage.SQL);
+            // Skip the error display when there is no captured exception.
+            if (!String.IsNullOrEmpty(sqlCommand.ExceptionMessage)) {
+                f.SetExceptionMessage(sqlCommand.ExceptionMessage);
+            }
+            
+            using (f) {
+                
+                DialogResult result = windowService.ShowDialog(f);
+ 
+                // The edited text is sent back only when the debugger reports the value as
+                // replaceable and the user confirmed; otherwise the dialog result is discarded.
+                if (objectProvider.IsObjectReplaceable && result == DialogResult.OK) {
+                    // Transfer text back to host.
+                    Stream outgoingData = new MemoryStream();
+                    BinaryFormatter formatter = new BinaryFormatter();
+                    // Only the editor text is serialized, not the connection details.
+                    formatter.Serialize(outgoingData, f.SourceCodeText);
+                    objectProvider.TransferData(outgoingData);
+                }
+                
+            }
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Effects;
+using Microsoft.Win32;
+using System.Xml.XPath;
+using System.Xml.Schema;
+using Cinch;
+using IXDETO.SAFTAnalyserLite.ViewModels;
+
+namespace IXDETO.SAFTAnalyserLite.Views
+{
+    /// <summary>
+    /// Interaction logic for HeaderView.xaml
+    /// </summary>
+    public partial class HeaderView : UserControl
+    {
+        /// <summary>
+        /// This view has no code-behind logic; InitializeComponent loads its XAML and bindings.
+        /// </summary>
+        public HeaderView()
+        {
+            InitializeComponent();
+        }
+    }
+}

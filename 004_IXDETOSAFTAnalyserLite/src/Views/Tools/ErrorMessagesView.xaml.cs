@@ -1,0 +1,19 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace IXDETO.SAFTAnalyserLite.Views.Tools
+{
+    /// <summary>
+    /// Interaction logic for ErrorMessagesView.xaml
+    /// </summary>
+    public partial class ErrorMessagesView : UserControl
+    {
+        /// <summary>
+        /// This view only loads its XAML and has no code-behind logic.
+        /// </summary>
+        public ErrorMessagesView()
+        {
+            InitializeComponent();
+        }
+    }
+}
