@@ -3,7 +3,7 @@ using System.Xml.Linq;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 
-namespace IXDETO.CodeVisualizer.Visualizer_ObjectSource
+namespace IXDETO.CodeVisualizer.ObjectSource
 {
     /// <summary>
     /// Object source for XDocument targets. The document crosses the debugger boundary as its XML
@@ -20,7 +20,7 @@ namespace IXDETO.CodeVisualizer.Visualizer_ObjectSource
                 var xmlString = bf.Deserialize(incomingData) as string;                
                 // Parse throws if the incoming string is null or is not well-formed XML.
                 var doc = XDocument.Parse(xmlString);               
-                target = doc;
+                ((XDocument)target).ReplaceNodes(doc.Nodes());
             }
         }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 
-namespace IXDETO.CodeVisualizer.Visualizers
+namespace IXDETO.CodeVisualizer
 {
     /// <summary>
     /// Serializable so it can be passed between the debugged process and the viewer.
@@ -12,6 +12,7 @@ namespace IXDETO.CodeVisualizer.Visualizers
         string _connectionString;
         string _sqlCommand;
         string _exceptionMessage;
+        bool _isQuery;
 
         public string ConnectionString
         {
@@ -29,6 +30,12 @@ namespace IXDETO.CodeVisualizer.Visualizers
         {
             get { return _exceptionMessage; }
             set { _exceptionMessage = value; }
+        }
+
+        public bool IsQuery
+        {
+            get { return _isQuery; }
+            set { _isQuery = value; }
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Text;
@@ -7,6 +8,8 @@ using System.Windows.Forms;
 using ICSharpCode.TextEditor;
 using ICSharpCode.TextEditor.Actions;
 using ICSharpCode.TextEditor.Document;
+using IXDETO.CodeVisualizer.Helpers;
+using IXDETO.CodeVisualizer.Visualizers;
 
 
 namespace IXDETO.CodeVisualizer.Views
@@ -24,6 +27,11 @@ namespace IXDETO.CodeVisualizer.Views
 		private readonly FindAndReplaceForm _findForm = new FindAndReplaceForm();
 
 		private ITextEditorProperties _editorSettings;
+
+		/// <summary>
+		/// The connection string given to Init, on which the query runs.
+		/// </summary>
+		private string _connectionString;
 
 		private System.ComponentModel.IContainer components = null;
 		private TextEditorControl ucTextEditor;
@@ -58,10 +66,63 @@ namespace IXDETO.CodeVisualizer.Views
 		private ToolStripMenuItem menuOptionsSetTabSize;
 		private ToolStripMenuItem menuOptionsSetFont;
 		private SaveFileDialog saveFileDialog;
+		private FontDialog fontDialog;
+		private ToolStripMenuItem menuQueryExecute;
+		private TextBox txtConnectionString;
+		private TextBox txtExceptionMessage;
+		private TabControl tabResults;
+
+		/// <summary>
+		/// The highlighting of every language comes from the syntax modes embedded in this
+		/// assembly.
+		/// </summary>
+		static FormMainTextEdit()
+		{
+			HighlightingManager.Manager.AddSyntaxModeFileProvider(new AppSyntaxModeProvider());
+		}
 
 		public FormMainTextEdit()
 		{
 			InitializeComponent();
+			ApplySettings();
+		}
+
+		/// <summary>
+		/// The editor's text.
+		/// </summary>
+		public string SourceCodeText
+		{
+			get { return ucTextEditor.Text; }
+			set { ucTextEditor.Text = value; }
+		}
+
+		/// <summary>
+		/// Shows the text unmodified, read-only unless editable, with its connection string (when
+		/// there is one) above it; the query entry is offered only for a query.
+		/// </summary>
+		public void Init(string text, string title, string connectionString, bool editable, bool isQuery)
+		{
+			Init(new StringBuilder(text ?? ""), "Code Visualizer" + title);
+			ucTextEditor.IsReadOnly = !editable;
+			_connectionString = connectionString;
+			txtConnectionString.Text = connectionString;
+			txtConnectionString.Visible = !string.IsNullOrEmpty(connectionString);
+			menuQueryExecute.Visible = isQuery;
+			SetModifiedFlag(ucTextEditor, false);
+		}
+
+		public void SetLanguage(SupportedLanguage language)
+		{
+			ucTextEditor.Document.HighlightingStrategy = HighlightingStrategyFactory.CreateHighlightingStrategy(language.ToString());
+		}
+
+		/// <summary>
+		/// Shows the message below the text; an empty message hides it.
+		/// </summary>
+		public void SetExceptionMessage(string message)
+		{
+			txtExceptionMessage.Text = message;
+			txtExceptionMessage.Visible = !string.IsNullOrEmpty(message);
 		}
 
 		/// <summary>
@@ -80,9 +141,15 @@ namespace IXDETO.CodeVisualizer.Views
 			}
 		}
 
+		/// <summary>
+		/// Accepts the edit: the dialog ends with OK.
+		/// </summary>
 		private void menuFileSave_Click(object sender, EventArgs e)
 		{
-			DoSave(ucTextEditor);
+			if (DoSave(ucTextEditor))
+			{
+				this.DialogResult = DialogResult.OK;
+			}
 		}
 
 		private void menuFileSaveAs_Click(object sender, EventArgs e)
@@ -92,6 +159,42 @@ namespace IXDETO.CodeVisualizer.Views
 
 		private void menuFileExit_Click(object sender, EventArgs e)
 		{
+			this.DialogResult = DialogResult.Cancel;
+			this.Close();
+		}
+
+		/// <summary>
+		/// Runs the text on the connection string and shows each returned table on its own tab; a
+		/// failure is shown one message a line, outermost first.
+		/// </summary>
+		private void menuQueryExecute_Click(object sender, EventArgs e)
+		{
+			try
+			{
+				DataSet result = ExecuteSQL.DevolveDataSetPorSql(SourceCodeText, _connectionString);
+				while (tabResults.TabPages.Count > 0)
+				{
+					tabResults.TabPages[0].Dispose();
+				}
+				foreach (DataTable table in result.Tables)
+				{
+					DataGridView grid = new DataGridView();
+					grid.Dock = DockStyle.Fill;
+					grid.ReadOnly = true;
+					grid.DataSource = table;
+					TabPage page = new TabPage(table.TableName);
+					page.Controls.Add(grid);
+					tabResults.TabPages.Add(page);
+				}
+				tabResults.Visible = tabResults.TabPages.Count > 0;
+				SetExceptionMessage(null);
+			}
+			catch (Exception ex)
+			{
+				SQLQueryOptions failure = new SQLQueryOptions();
+				failure.SetExceptionMessage(ex);
+				SetExceptionMessage(failure.ExceptionMessage);
+			}
 		}
 
 		private void menuEditCut_Click(object sender, EventArgs e)
@@ -164,34 +267,117 @@ namespace IXDETO.CodeVisualizer.Views
 
 		private void menuOptionsShowSpacesAndTabs_Click(object sender, EventArgs e)
 		{
+			Properties.Settings.Default.ShowSpaces = !Properties.Settings.Default.ShowSpaces;
+			SaveSettings();
 		}
 
 		private void menuOptionsShowNewLines_Click(object sender, EventArgs e)
 		{
+			Properties.Settings.Default.ShowEOLMarker = !Properties.Settings.Default.ShowEOLMarker;
+			SaveSettings();
 		}
 
 		private void menuOptionsShowLineNumbers_Click(object sender, EventArgs e)
 		{
+			Properties.Settings.Default.ShowLineNumbers = !Properties.Settings.Default.ShowLineNumbers;
+			SaveSettings();
 		}
 
 		private void menuOptionsHighlightCurrentRow_Click(object sender, EventArgs e)
 		{
+			Properties.Settings.Default.HighlightCurrentRow = !Properties.Settings.Default.HighlightCurrentRow;
+			SaveSettings();
 		}
 
 		private void menuOptionsHighlightMatchingBracketsWhenCursorIsLeft_Click(object sender, EventArgs e)
 		{
+			Properties.Settings.Default.HighlightMatching = !Properties.Settings.Default.HighlightMatching;
+			SaveSettings();
 		}
 
 		private void menuOptionsAllowCursorPastEndofline_Click(object sender, EventArgs e)
 		{
+			Properties.Settings.Default.AllowCaretBeyondEOL = !Properties.Settings.Default.AllowCaretBeyondEOL;
+			SaveSettings();
 		}
 
+		/// <summary>
+		/// Only a whole number above zero changes the tab width.
+		/// </summary>
 		private void menuOptionsSetTabSize_Click(object sender, EventArgs e)
 		{
+			int tabSize;
+			if (int.TryParse(AskFor("Set tab size", _editorSettings.TabIndent.ToString()), out tabSize) && tabSize > 0)
+			{
+				_editorSettings.TabIndent = tabSize;
+				ucTextEditor.Refresh();
+			}
 		}
 
 		private void menuOptionsSetFont_Click(object sender, EventArgs e)
 		{
+			fontDialog.Font = ucTextEditor.Font;
+			if (fontDialog.ShowDialog(this) == DialogResult.OK)
+			{
+				ucTextEditor.Font = fontDialog.Font;
+			}
+		}
+
+		/// <summary>
+		/// Asks for one line of text; null when cancelled.
+		/// </summary>
+		private string AskFor(string caption, string value)
+		{
+			using (Form prompt = new Form())
+			{
+				TextBox entry = new TextBox();
+				entry.Dock = DockStyle.Top;
+				entry.Text = value;
+				Button ok = new Button();
+				ok.Dock = DockStyle.Bottom;
+				ok.Text = "OK";
+				ok.DialogResult = DialogResult.OK;
+				prompt.Text = caption;
+				prompt.Controls.Add(entry);
+				prompt.Controls.Add(ok);
+				prompt.AcceptButton = ok;
+				prompt.ClientSize = new Size(240, 50);
+				prompt.FormBorderStyle = FormBorderStyle.FixedDialog;
+				prompt.StartPosition = FormStartPosition.CenterParent;
+				return prompt.ShowDialog(this) == DialogResult.OK ? entry.Text : null;
+			}
+		}
+
+		private void SaveSettings()
+		{
+			Properties.Settings.Default.Save();
+			ApplySettings();
+		}
+
+		/// <summary>
+		/// Puts the kept settings into the editor's options and the menu's checks.
+		/// </summary>
+		private void ApplySettings()
+		{
+			Properties.Settings settings = Properties.Settings.Default;
+			_editorSettings = ucTextEditor.TextEditorProperties;
+			_editorSettings.ShowSpaces = settings.ShowSpaces;
+			_editorSettings.ShowTabs = settings.ShowSpaces;
+			_editorSettings.ShowEOLMarker = settings.ShowEOLMarker;
+			_editorSettings.ShowLineNumbers = settings.ShowLineNumbers;
+			_editorSettings.LineViewerStyle = settings.HighlightCurrentRow ? LineViewerStyle.FullRow : LineViewerStyle.None;
+			_editorSettings.BracketMatchingStyle = settings.HighlightMatching ? BracketMatchingStyle.Before : BracketMatchingStyle.After;
+			_editorSettings.AllowCaretBeyondEOL = settings.AllowCaretBeyondEOL;
+			_editorSettings.AutoInsertCurlyBracket = settings.AutoInsertCurlyBracket;
+			_editorSettings.CutCopyWholeLine = settings.CutCopyWholeLine;
+			_editorSettings.ShowMatchingBracket = settings.ShowMatchingBracket;
+			menuOptionsShowSpacesAndTabs.Checked = settings.ShowSpaces;
+			menuOptionsShowNewLines.Checked = settings.ShowEOLMarker;
+			menuOptionsShowLineNumbers.Checked = settings.ShowLineNumbers;
+			menuOptionsHighlightCurrentRow.Checked = settings.HighlightCurrentRow;
+			menuOptionsHighlightMatchingBracketsWhenCursorIsLeft.Checked = settings.HighlightMatching;
+			menuOptionsAllowCursorPastEndofline.Checked = settings.AllowCaretBeyondEOL;
+			ucTextEditor.Refresh();
 		}
 
 		private bool DoSave(TextEditorControl editor)
@@ -309,11 +495,32 @@ namespace IXDETO.CodeVisualizer.Views
 			}
 		}
 
+		/// <summary>
+		/// The first dropped file's text opens in the editor.
+		/// </summary>
+		private void ucTextEditor_DragDrop(object sender, DragEventArgs e)
+		{
+			string[] files = e.Data.GetData(DataFormats.FileDrop) as string[];
+			if (files != null && files.Length > 0)
+			{
+				ucTextEditor.LoadFile(files[0]);
+			}
+		}
+
+		private void ucTextEditor_TextChanged(object sender, EventArgs e)
+		{
+			SetModifiedFlag(ucTextEditor, true);
+		}
+
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && (components != null))
 			{
 				components.Dispose();
+			}
+			if (disposing)
+			{
+				_findForm.Dispose();
 			}
 			base.Dispose(disposing);
 		}
@@ -352,11 +559,17 @@ namespace IXDETO.CodeVisualizer.Views
 			this.menuOptionsSetTabSize = new ToolStripMenuItem();
 			this.menuOptionsSetFont = new ToolStripMenuItem();
 			this.saveFileDialog = new SaveFileDialog();
+			this.fontDialog = new FontDialog();
+			this.menuQueryExecute = new ToolStripMenuItem();
+			this.txtConnectionString = new TextBox();
+			this.txtExceptionMessage = new TextBox();
+			this.tabResults = new TabControl();
 			this.menuStrip1.SuspendLayout();
 			this.SuspendLayout();
 			// 
 			// ucTextEditor
 			// 
+			this.ucTextEditor.AllowDrop = true;
 			this.ucTextEditor.Dock = DockStyle.Fill;
 			this.ucTextEditor.IsReadOnly = false;
 			this.ucTextEditor.Location = new Point(0, 24);
@@ -364,13 +577,16 @@ namespace IXDETO.CodeVisualizer.Views
 			this.ucTextEditor.Size = new Size(481, 424);
 			this.ucTextEditor.TabIndex = 0;
 			this.ucTextEditor.DragEnter += new DragEventHandler(this.ucTextEditor_DragEnter);
+			this.ucTextEditor.DragDrop += new DragEventHandler(this.ucTextEditor_DragDrop);
+			this.ucTextEditor.TextChanged += new EventHandler(this.ucTextEditor_TextChanged);
 			// 
 			// menuStrip1
 			// 
 			this.menuStrip1.Items.AddRange(new ToolStripItem[] {
 				this.fileToolStripMenuItem,
 				this.editToolStripMenuItem,
-				this.optionsToolStripMenuItem});
+				this.optionsToolStripMenuItem,
+				this.menuQueryExecute});
 			this.menuStrip1.Location = new Point(0, 0);
 			this.menuStrip1.Name = "menuStrip1";
 			this.menuStrip1.Size = new Size(481, 24);
@@ -610,9 +826,43 @@ namespace IXDETO.CodeVisualizer.Views
 			this.menuOptionsSetFont.Text = "Set font";
 			this.menuOptionsSetFont.Click += new EventHandler(this.menuOptionsSetFont_Click);
 			// 
+			// menuQueryExecute
+			// 
+			this.menuQueryExecute.Name = "menuQueryExecute";
+			this.menuQueryExecute.ShortcutKeys = Keys.F5;
+			this.menuQueryExecute.Text = "Execute query";
+			this.menuQueryExecute.Visible = false;
+			this.menuQueryExecute.Click += new EventHandler(this.menuQueryExecute_Click);
+			// 
+			// txtConnectionString
+			// 
+			this.txtConnectionString.Dock = DockStyle.Top;
+			this.txtConnectionString.Name = "txtConnectionString";
+			this.txtConnectionString.ReadOnly = true;
+			this.txtConnectionString.Visible = false;
+			// 
+			// txtExceptionMessage
+			// 
+			this.txtExceptionMessage.Dock = DockStyle.Bottom;
+			this.txtExceptionMessage.ForeColor = Color.DarkRed;
+			this.txtExceptionMessage.Multiline = true;
+			this.txtExceptionMessage.Name = "txtExceptionMessage";
+			this.txtExceptionMessage.ReadOnly = true;
+			this.txtExceptionMessage.ScrollBars = ScrollBars.Vertical;
+			this.txtExceptionMessage.Size = new Size(481, 60);
+			this.txtExceptionMessage.Visible = false;
+			// 
+			// tabResults
+			// 
+			this.tabResults.Dock = DockStyle.Bottom;
+			this.tabResults.Name = "tabResults";
+			this.tabResults.Size = new Size(481, 160);
+			this.tabResults.Visible = false;
+			// 
 			// saveFileDialog
 			// 
-			this.saveFileDialog.CheckFileExists = true;
+			// A new file must be allowed: Save as writes the file it names.
+			this.saveFileDialog.CheckFileExists = false;
 			// 
 			// FormMainTextEdit
 			// 
@@ -620,6 +870,9 @@ namespace IXDETO.CodeVisualizer.Views
 			this.AutoScaleMode = AutoScaleMode.Font;
 			this.ClientSize = new Size(481, 448);
 			this.Controls.Add(this.ucTextEditor);
+			this.Controls.Add(this.txtExceptionMessage);
+			this.Controls.Add(this.tabResults);
+			this.Controls.Add(this.txtConnectionString);
 			this.Controls.Add(this.menuStrip1);
 			this.MainMenuStrip = this.menuStrip1;
 			this.Name = "FormMainTextEdit";

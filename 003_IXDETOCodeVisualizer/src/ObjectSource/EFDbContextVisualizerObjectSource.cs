@@ -1,5 +1,6 @@
 using System;
 using System.Data.Entity;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using IXDETO.CodeVisualizer;
@@ -7,10 +8,15 @@ using IXDETO.CodeVisualizer.Helpers;
 using Microsoft.VisualStudio.DebuggerVisualizers;
 
 [assembly: DebuggerVisualizer(
+    typeof(IXDETO.CodeVisualizer.Visualizers.EFDbContextVisualizer),
+    typeof(IXDETO.CodeVisualizer.ObjectSource.EFDbContextVisualizerObjectSource),
     Description = "View AllVisualItemCollection",
-    Target = typeof(IQueryable),
-    Visualizer = typeof(IXDETO.CodeVisualizer.Visualizers.EFDbContextVisualizer),
-    VisualizerObjectSource = typeof(IXDETO.CodeVisualizer.ObjectSource.EFDbContextVisualizerObjectSource))]
+    Target = typeof(IQueryable))]
+[assembly: DebuggerVisualizer(
+    typeof(IXDETO.CodeVisualizer.Visualizers.EFDbContextVisualizer),
+    typeof(IXDETO.CodeVisualizer.ObjectSource.EFDbContextVisualizerObjectSource),
+    Description = "IXDETO.EF DbContext Visualizer",
+    Target = typeof(DbContext))]
 
 namespace IXDETO.CodeVisualizer.ObjectSource
 {

@@ -1,8 +1,15 @@
 using System;
+using System.Diagnostics;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.DebuggerVisualizers;
 using System.Text;
 using IXDETO.CodeVisualizer.Views;
+
+[assembly: DebuggerVisualizer(
+    typeof(IXDETO.CodeVisualizer.SBVisualizer.StringBuilderVisualizer),
+    typeof(VisualizerObjectSource),
+    Target = typeof(StringBuilder),
+    Description = "IXDETO.StringBuilder.Code Visualizer")]
 
 namespace IXDETO.CodeVisualizer.SBVisualizer
 {

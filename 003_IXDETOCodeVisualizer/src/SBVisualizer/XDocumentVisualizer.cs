@@ -1,8 +1,16 @@
 using System;
+using System.Diagnostics;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Microsoft.VisualStudio.DebuggerVisualizers;
 using IXDETO.CodeVisualizer.ObjectSource;
 using IXDETO.CodeVisualizer.Views;
+
+[assembly: DebuggerVisualizer(
+    typeof(IXDETO.CodeVisualizer.SBVisualizer.XDocumentVisualizer),
+    typeof(XDoccumentVisualizerObjectSource),
+    Target = typeof(XDocument),
+    Description = "IXDETO.Xml Visualizer")]
 
 namespace IXDETO.CodeVisualizer.SBVisualizer
 {

@@ -1,8 +1,16 @@
 using System;
+using System.Data.SqlClient;
+using System.Diagnostics;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.DebuggerVisualizers;
 using IXDETO.CodeVisualizer.ObjectSource;
 using IXDETO.CodeVisualizer.Views;
+
+[assembly: DebuggerVisualizer(
+    typeof(IXDETO.CodeVisualizer.Visualizers.SqlCommandVisualizer),
+    typeof(SqlConnectionVisualizerObjectSource),
+    Target = typeof(SqlCommand),
+    Description = "IXDETO.SQL Command Visualizer")]
 
 namespace IXDETO.CodeVisualizer.Visualizers
 {

@@ -7,6 +7,13 @@ using IXDETO.CodeVisualizer.Views;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Diagnostics;
+
+[assembly: DebuggerVisualizer(
+    typeof(IXDETO.CodeVisualizer.Visualizers.SqlConnectionVisualizer),
+    typeof(SqlConnectionVisualizerObjectSource),
+    Target = typeof(SqlConnection),
+    Description = "IXDETO.SQL Connection Visualizer")]
  
 namespace IXDETO.CodeVisualizer.Visualizers {
     public class SqlConnectionVisualizer : DialogDebuggerVisualizer {

@@ -176,6 +176,7 @@ namespace IXDETO.SAFTAnalyserLite.SAFT
             var reference = new References();
             reference.Reason = referencesOld.CreditNote.Reason;
             reference.Reference = referencesOld.CreditNote.Reference;
+            ret.Add(reference);
             return ret.ToArray();        
         }
 

@@ -62,7 +62,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
             set
             {
                 customers = value;
-                NotifyPropertyChanged(x => x.Customers);
+                NotifyPropertyChanged(ObservableHelper.CreateArgs<CustomersViewModel>(x => x.Customers));
             }
         }
 
@@ -74,7 +74,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
             set
             {
                 customer = value;
-                NotifyPropertyChanged(x => x.Customer);
+                NotifyPropertyChanged(ObservableHelper.CreateArgs<CustomersViewModel>(x => x.Customer));
             }
         }
         string filter;

@@ -63,12 +63,12 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
             {
                 // Declared totals are set before the setter notifies, so they appear together with
                 // the computed ones.
-                GeneralLedgerEntriesJournal = saft.GeneralLedgerEntries.Journal;
                 NumberOfEntries = saft.GeneralLedgerEntries.NumberOfEntries;
                 // Formatted with the current culture's currency format, so the text depends on the
                 // machine settings.
                 TotalCredit = saft.GeneralLedgerEntries.TotalCredit.ToString("c");
                 TotalDebit = saft.GeneralLedgerEntries.TotalDebit.ToString("c");
+                GeneralLedgerEntriesJournal = saft.GeneralLedgerEntries.Journal;
             }
         }
 

@@ -4,7 +4,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Cinch;
-using IXDETO.SAFTAnalyserLite.ExportServices;
 using IXDETO.SAFTAnalyserLite.Model;
 using IXDETO.SAFTAnalyserLite.SAFT;
 using IXDETO.SAFTAnalyserLite.ViewModels.Pane;
@@ -370,6 +369,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
 
         private void DoShowInvoiceDetails(Object args)
         {
+            Workspace.Workspace.Instance.ShowDocument(new PaymentViewModel(CurrentPayment));
         }
 
         private Boolean CanShowInvoiceDetails(Object args)
@@ -381,6 +381,8 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
 
         private void DoShowCustomer(Object args)
         {
+            Workspace.Workspace.Instance.ShowSaftPart(Tools.SaftPart.Customers);
+            Mediator.Instance.NotifyColleagues<string>("FOCUS_CUSTOMER", CurrentPayment.CustomerID);
         }
 
         private Boolean CanShowCustomer(Object args)

@@ -4,11 +4,8 @@ using Cinch;
 using MEFedMVVM.Common;
 using IXDETO.SAFTAnalyserLite.SAFT;
 using IXDETO.SAFTAnalyserLite.Services;
-using IXDETO.SAFTAnalyserLite.Services.Messages.Args;
-using IXDETO.SAFTAnalyserLite.Utils;
 using IXDETO.SAFTAnalyserLite.ViewModels.Pane;
 using IXDETO.SAFTAnalyserLite.ViewModels.Workspace;
-using IXDETO.SAFTAnalyserLite.Model.SaftEnum;
 using System.Windows;
 using System.Runtime.Remoting.Messaging;
 

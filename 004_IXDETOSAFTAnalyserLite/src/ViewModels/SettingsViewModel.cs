@@ -3,7 +3,6 @@ using Cinch;
 using MEFedMVVM.ViewModelLocator;
 using System.ComponentModel.Composition;
 using IXDETO.SAFTAnalyserLite.Services;
-using IXDETO.SAFTAnalyserLite.Services.Messages.Args;
 using IXDETO.SAFTAnalyserLite.ViewModels.Pane;
 using IXDETO.SAFTAnalyserLite.ViewModels.Workspace;
 

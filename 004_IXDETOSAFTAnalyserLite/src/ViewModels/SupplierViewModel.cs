@@ -1,7 +1,6 @@
 using System;
 using IXDETO.SAFTAnalyserLite.Model;
 using IXDETO.SAFTAnalyserLite.SAFT;
-using IXDETO.SAFTAnalyserLite.Utils;
 using IXDETO.SAFTAnalyserLite.ViewModels.Pane;
 using MEFedMVVM.Common;
 using System.Linq;

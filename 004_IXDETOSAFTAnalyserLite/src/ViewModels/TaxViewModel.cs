@@ -1,6 +1,5 @@
 using System;
 using IXDETO.SAFTAnalyserLite.Model;
-using IXDETO.SAFTAnalyserLite.Utils;
 using IXDETO.SAFTAnalyserLite.ViewModels.Pane;
 using MEFedMVVM.Common;
 using System.Linq;

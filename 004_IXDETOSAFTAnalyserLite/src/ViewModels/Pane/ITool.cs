@@ -1,5 +1,3 @@
-using AvalonDock.Layout;
-
 namespace IXDETO.SAFTAnalyserLite.ViewModels.Pane
 {
     /// <summary>

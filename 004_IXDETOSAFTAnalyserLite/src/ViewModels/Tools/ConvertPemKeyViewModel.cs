@@ -3,7 +3,6 @@ using System.Xml.Linq;
 using Cinch;
 using IXDETO.SAFTAnalyserLite.Services;
 using MEFedMVVM.ViewModelLocator;
-using IXDETO.SAFTAnalyserLite.Properties;
 using IXDETO.SAFTAnalyserLite.SAFT;
 using IXDETO.SAFTAnalyserLite.ViewModels.Pane;
 using MEFedMVVM.Common;
@@ -44,7 +43,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels.Tools
                 if (File.Exists(value))
                 {
                     pemFileName = value;
-                    NotifyPropertyChanged(p => p.PemFileName);
+                    NotifyPropertyChanged(ObservableHelper.CreateArgs<ConvertPemKeyViewModel>(p => p.PemFileName));
                 }
             }
         }
@@ -55,7 +54,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels.Tools
             set
             {
                 pemText = value;
-                NotifyPropertyChanged(p => p.PemText);
+                NotifyPropertyChanged(ObservableHelper.CreateArgs<ConvertPemKeyViewModel>(p => p.PemText));
             }
         }
 
@@ -65,7 +64,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels.Tools
             set
             {
                 rsaSetings = value;
-                NotifyPropertyChanged(p => p.RsaSetings);
+                NotifyPropertyChanged(ObservableHelper.CreateArgs<ConvertPemKeyViewModel>(p => p.RsaSetings));
             }
         }
 

@@ -1,18 +1,8 @@
 using System.Linq.Expressions;
 using System.Windows;
-using AvalonDock.Layout;
 using Cinch;
-using Extensions;
-using IXDETO.SAFTAnalyserLite.DAL;
-using IXDETO.SAFTAnalyserLite.DTO.AggregationOutput;
-using IXDETO.SAFTAnalyserLite.DTO.Tools;
-using IXDETO.SAFTAnalyserLite.Model.Base;
-using IXDETO.SAFTAnalyserLite.Model.Messaging;
 using IXDETO.SAFTAnalyserLite.ViewModels.Pane;
 using Microsoft.Win32;
-using Microsoft.Practices.ServiceLocation;
-using IXDETO.SAFTAnalyserLite.DTO.Aggregation;
-using IXDETO.SAFTAnalyserLite.DAL.Repositories;
 
 namespace IXDETO.SAFTAnalyserLite.ViewModels.Tools
 {

@@ -1,5 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
+using Cinch;
+using IXDETO.SAFTAnalyserLite.ViewModels.Tools;
 
 namespace IXDETO.SAFTAnalyserLite.Views.Tools
 {
@@ -9,11 +12,23 @@ namespace IXDETO.SAFTAnalyserLite.Views.Tools
     public partial class SaftPartsView : UserControl
     {
         /// <summary>
-        /// This view only loads its XAML and has no code-behind logic.
+        /// Loads the XAML; a double click on a part opens it.
         /// </summary>
         public SaftPartsView()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Opens the chosen part the way the command expects it: wrapped in EventToCommandArgs.
+        /// </summary>
+        private void SaftParts_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            var list = (ListBox)sender;
+            var command = ((SaftPartsViewModel)DataContext).DoOpenSaftPartCommand;
+            var args = new EventToCommandArgs(list.SelectedItem);
+            if (list.SelectedItem != null && command.CanExecute(args))
+                command.Execute(args);
         }
     }
 }
