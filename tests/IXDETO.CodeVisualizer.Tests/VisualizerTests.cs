@@ -14,6 +14,9 @@ using Microsoft.VisualStudio.DebuggerVisualizers;
 using VisualizerExample;
 using Xunit;
 
+// The tests open WinForms dialogs; they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace IXDETO.CodeVisualizer.Tests
 {
     /// <summary>
