@@ -69,24 +69,11 @@ namespace Cinch
         /// </summary>
         public void NotifyColleagues<T>(string key, T message)
         {
-            List<KeyValuePair<WeakReference, MethodInfo>> live;
-            lock (sinks)
+            foreach (var sink in LiveSinks(key))
             {
-                List<KeyValuePair<WeakReference, MethodInfo>> list;
-                if (!sinks.TryGetValue(key, out list))
-                    return;
-                list.RemoveAll(s => !s.Key.IsAlive);
-                live = list.ToList();
-            }
-
-            foreach (var sink in live)
-            {
-                object target = sink.Key.Target;
-                if (target == null)
-                    continue;
                 try
                 {
-                    sink.Value.Invoke(target, new object[] { message });
+                    sink.Value.Invoke(sink.Key, new object[] { message });
                 }
                 catch (TargetInvocationException e)
                 {
@@ -96,12 +83,41 @@ namespace Cinch
         }
 
         /// <summary>
-        /// Same as NotifyColleagues, run as a task: returns at once, and a failing sink only faults
-        /// the returned task.
+        /// Calls every live sink of the key as a task: returns at once, and a failing sink neither
+        /// stops the sinks after it nor ends the process; it only faults the returned task.
         /// </summary>
         public Task NotifyColleaguesAsync<T>(string key, T message)
         {
-            return Task.Run(() => NotifyColleagues(key, message));
+            return Task.Run(() =>
+            {
+                var failures = new List<Exception>();
+                foreach (var sink in LiveSinks(key))
+                {
+                    try
+                    {
+                        sink.Value.Invoke(sink.Key, new object[] { message });
+                    }
+                    catch (TargetInvocationException e)
+                    {
+                        failures.Add(e.InnerException);
+                    }
+                }
+                if (failures.Count > 0)
+                    throw new AggregateException(failures);
+            });
+        }
+
+        private List<KeyValuePair<object, MethodInfo>> LiveSinks(string key)
+        {
+            lock (sinks)
+            {
+                List<KeyValuePair<WeakReference, MethodInfo>> list;
+                if (!sinks.TryGetValue(key, out list))
+                    return new List<KeyValuePair<object, MethodInfo>>();
+                list.RemoveAll(s => !s.Key.IsAlive);
+                return list.Select(s => new KeyValuePair<object, MethodInfo>(s.Key.Target, s.Value))
+                    .Where(s => s.Key != null).ToList();
+            }
         }
     }
 }

@@ -168,14 +168,16 @@ namespace IXDETO.SAFTAnalyserLite.Tests
         }
 
         [Fact]
-        public void OpeningAFileReportsABadTaxNumberOnItsRow()
+        public void OpeningAFileReportsABadTaxNumberOnItsRowInTheErrorMessagesTool()
         {
             var fileName = Edited("saft_1.03.xml", "<CustomerTaxID>123456789", "<CustomerTaxID>123456780");
+            var tool = new ErrorMessagesViewModel();
             try
             {
                 var error = Assert.Single(Open(fileName).MensagensErro);
                 Assert.Equal(typeof(Customer), error.TypeofError);
                 Assert.Equal("C1", error.UID);
+                Assert.Same(error, Assert.Single(tool.Mensagens));
             }
             finally
             {
