@@ -3,7 +3,6 @@
 using System.Linq;
 using Cinch;
 using IXDETO.SAFTAnalyserLite.Model;
-using IXDETO.SAFTAnalyserLite.SAFT;
 using IXDETO.SAFTAnalyserLite.ViewModels.Pane;
 using MEFedMVVM.Common;
 
@@ -59,15 +58,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
         private ResumoDocumentos[] resumo;
         public ResumoDocumentos[] Resumo
         {
-            get
-            {
-                // Covers a pane shown after the file was opened.
-                if (resumo == null && SaftAnalyser.Instance.SaftFile != null &&
-                    SaftAnalyser.Instance.SaftFile.SourceDocuments != null &&
-                    SaftAnalyser.Instance.SaftFile.SourceDocuments.SalesInvoices != null)
-                    resumo = Resumir(SaftAnalyser.Instance.SaftFile.SourceDocuments.SalesInvoices.Invoice);
-                return resumo;
-            }
+            get { return resumo; }
             set
             {
                 resumo = value;

@@ -3,7 +3,6 @@
 using System;
 using Cinch;
 using IXDETO.SAFTAnalyserLite.Model;
-using IXDETO.SAFTAnalyserLite.SAFT;
 using IXDETO.SAFTAnalyserLite.ViewModels.Pane;
 using MEFedMVVM.Common;
 
@@ -52,16 +51,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
 
         public SourceDocumentsSalesInvoicesInvoice[] Invoices
         {
-            get
-            {
-                // Covers a pane shown after the file was opened.
-                if (invoices == null && SaftAnalyser.Instance.SaftFile != null &&
-                    SaftAnalyser.Instance.SaftFile.SourceDocuments != null &&
-                    SaftAnalyser.Instance.SaftFile.SourceDocuments.SalesInvoices != null)
-                    invoices = SaftAnalyser.Instance.SaftFile.SourceDocuments.SalesInvoices.Invoice;
-
-                return invoices;
-            }
+            get { return invoices; }
 
             set
             {

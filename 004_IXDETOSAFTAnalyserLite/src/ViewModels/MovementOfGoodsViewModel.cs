@@ -2,7 +2,6 @@
 
 using Cinch;
 using IXDETO.SAFTAnalyserLite.Model;
-using IXDETO.SAFTAnalyserLite.SAFT;
 using IXDETO.SAFTAnalyserLite.ViewModels.Pane;
 using MEFedMVVM.Common;
 
@@ -41,15 +40,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
         private SourceDocumentsMovementOfGoodsStockMovement[] stockMovements;
         public SourceDocumentsMovementOfGoodsStockMovement[] StockMovements
         {
-            get
-            {
-                // Covers a pane shown after the file was opened.
-                if (stockMovements == null && SaftAnalyser.Instance.SaftFile != null &&
-                    SaftAnalyser.Instance.SaftFile.SourceDocuments != null &&
-                    SaftAnalyser.Instance.SaftFile.SourceDocuments.MovementOfGoods != null)
-                    stockMovements = SaftAnalyser.Instance.SaftFile.SourceDocuments.MovementOfGoods.StockMovement;
-                return stockMovements;
-            }
+            get { return stockMovements; }
             set
             {
                 stockMovements = value;

@@ -38,15 +38,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
         Product[] products;
         public Product[] Products
         {
-            get
-            {
-                // Covers a pane shown after the file was opened.
-                if (products == null && SaftAnalyser.Instance.SaftFile != null && SaftAnalyser.Instance.SaftFile.MasterFiles != null)
-                {
-                    products = SaftAnalyser.Instance.SaftFile.MasterFiles.Product;
-                }
-                return products;
-            }
+            get { return products; }
             set
             {
                 products = value;

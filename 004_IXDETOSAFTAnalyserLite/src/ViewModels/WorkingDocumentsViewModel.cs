@@ -2,7 +2,6 @@
 
 using Cinch;
 using IXDETO.SAFTAnalyserLite.Model;
-using IXDETO.SAFTAnalyserLite.SAFT;
 using IXDETO.SAFTAnalyserLite.ViewModels.Pane;
 using MEFedMVVM.Common;
 
@@ -41,15 +40,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
         private SourceDocumentsWorkingDocumentsWorkDocument[] workDocuments;
         public SourceDocumentsWorkingDocumentsWorkDocument[] WorkDocuments
         {
-            get
-            {
-                // Covers a pane shown after the file was opened.
-                if (workDocuments == null && SaftAnalyser.Instance.SaftFile != null &&
-                    SaftAnalyser.Instance.SaftFile.SourceDocuments != null &&
-                    SaftAnalyser.Instance.SaftFile.SourceDocuments.WorkingDocuments != null)
-                    workDocuments = SaftAnalyser.Instance.SaftFile.SourceDocuments.WorkingDocuments.WorkDocument;
-                return workDocuments;
-            }
+            get { return workDocuments; }
             set
             {
                 workDocuments = value;
