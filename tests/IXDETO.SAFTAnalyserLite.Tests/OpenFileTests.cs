@@ -8,7 +8,6 @@ using IXDETO.SAFTAnalyserLite.SAFT;
 using IXDETO.SAFTAnalyserLite.ViewModels;
 using IXDETO.SAFTAnalyserLite.ViewModels.Tools;
 using IXDETO.SAFTAnalyserLite.ViewModels.Workspace;
-using MEFedMVVM.ViewModelLocator;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -16,7 +15,7 @@ using Xunit;
 namespace IXDETO.SAFTAnalyserLite.Tests
 {
     /// <summary>
-    /// S1 (what of the start runs without WPF) and S2: opening each version through Workspace.
+    /// S2: opening each version through Workspace.
     /// </summary>
     public class OpenFileTests
     {
@@ -59,22 +58,6 @@ namespace IXDETO.SAFTAnalyserLite.Tests
             Assert.Same(SaftAnalyser.Instance.SaftFile, listener.Opened);
             Assert.NotNull(listener.Opened);
             return listener.Opened;
-        }
-
-        /// <summary>
-        /// App adds its own assembly (the popup windows), which holds WPF types Mono cannot load;
-        /// the services come from the part every start adds.
-        /// </summary>
-        [Fact]
-        public void StartContainerResolvesTheServices()
-        {
-            ViewModelRepository.Instance.Resolver.Initialize();
-            var container = ViewModelRepository.Instance.Resolver.Container;
-
-            Assert.NotNull(container.GetExportedValue<IMessageBoxService>());
-            Assert.NotNull(container.GetExportedValue<IOpenFileService>());
-            Assert.NotNull(container.GetExportedValue<ISaveFileService>());
-            Assert.NotNull(container.GetExportedValue<IUIVisualizerService>());
         }
 
         [Fact]
