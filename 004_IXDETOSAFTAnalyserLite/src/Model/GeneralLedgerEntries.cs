@@ -35,7 +35,6 @@ namespace IXDETO.SAFTAnalyserLite.Model
         public string Description { get; set; }
         public string DocArchivalNumber { get; set; }
         public TransactionType TransactionType { get; set; }
-        [XmlElement(DataType = "date")]
         public DateTime GLPostingDate { get; set; }
         /// <summary>The DebitLine and CreditLine elements of Lines, in file order.</summary>
         [XmlArray("Lines")]
