@@ -6,8 +6,10 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
 using System.Xml.Linq;
+using IXDETO.CodeVisualizer.ObjectSource;
 using IXDETO.CodeVisualizer.SBVisualizer;
 using IXDETO.CodeVisualizer.Visualizers;
+using Microsoft.VisualStudio.DebuggerVisualizers;
 
 namespace VisualizerExample
 {
@@ -70,36 +72,58 @@ namespace VisualizerExample
 
     public static class Program
     {
+        /// <summary>
+        /// Does the debugger's part for a replaceable variable: shows the named visualizer on a
+        /// sample, then prints the sample as the debugged program holds it once the dialog closed.
+        /// </summary>
         [STAThread]
         public static int Main(string[] args)
         {
+            object target;
+            Type visualizer;
+            Type objectSource = typeof(VisualizerObjectSource);
             switch (args.Length == 1 ? args[0].ToLowerInvariant() : "")
             {
                 case "string":
-                    CodeVisualizer.TestShowVisualizer("SELECT Id, Name\r\nFROM Customers");
+                    target = "SELECT Id, Name\r\nFROM Customers";
+                    visualizer = typeof(CodeVisualizer);
                     break;
                 case "stringbuilder":
-                    StringBuilderVisualizer.TestShowVisualizer(new StringBuilder("Line one\r\nLine two"));
+                    target = new StringBuilder("Line one\r\nLine two");
+                    visualizer = typeof(StringBuilderVisualizer);
                     break;
                 case "xdocument":
-                    XDocumentVisualizer.TestShowVisualizer(XDocument.Parse("<customers><customer id=\"1\">Rui</customer></customers>"));
+                    target = XDocument.Parse("<customers><customer id=\"1\">Rui</customer></customers>");
+                    visualizer = typeof(XDocumentVisualizer);
+                    objectSource = typeof(XDoccumentVisualizerObjectSource);
                     break;
                 case "sqlcommand":
-                    SqlCommandVisualizer.TestShowVisualizer(new SqlCommand("SELECT Id, Name FROM Customers WHERE Name LIKE @name", new SqlConnection(ShopContext.ConnectionString)));
+                    target = new SqlCommand("SELECT Id, Name FROM Customers WHERE Name LIKE @name", new SqlConnection(ShopContext.ConnectionString));
+                    visualizer = typeof(SqlCommandVisualizer);
+                    objectSource = typeof(SqlConnectionVisualizerObjectSource);
                     break;
                 case "sqlconnection":
-                    SqlConnectionVisualizer.TestShowVisualizer(new SqlConnection(ShopContext.ConnectionString));
+                    target = new SqlConnection(ShopContext.ConnectionString);
+                    visualizer = typeof(SqlConnectionVisualizer);
+                    objectSource = typeof(SqlConnectionVisualizerObjectSource);
                     break;
+                // The EF samples take nothing back.
                 case "efquery":
                     EFDbContextVisualizer.TestShowVisualizer(ShopContext.Create().Customers.Where(c => c.Name.StartsWith("R")).OrderBy(c => c.Name));
-                    break;
+                    return 0;
                 case "efcontext":
                     EFDbContextVisualizer.TestShowVisualizer(ShopContext.CreateWithChanges());
-                    break;
+                    return 0;
                 default:
                     Console.Error.WriteLine("usage: VisualizerExample.exe string|stringbuilder|xdocument|sqlcommand|sqlconnection|efquery|efcontext");
                     return 1;
             }
+            var host = new VisualizerDevelopmentHost(target, visualizer, objectSource, true);
+            host.ShowVisualizer();
+            var held = host.DebuggeeObject;
+            Console.WriteLine(held is SqlCommand ? ((SqlCommand)held).CommandText
+                : held is SqlConnection ? ((SqlConnection)held).ConnectionString
+                : held.ToString());
             return 0;
         }
     }

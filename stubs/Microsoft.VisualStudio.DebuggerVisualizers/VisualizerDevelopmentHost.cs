@@ -13,7 +13,6 @@ namespace Microsoft.VisualStudio.DebuggerVisualizers
     /// </summary>
     public class VisualizerDevelopmentHost : IVisualizerObjectProvider, IDialogVisualizerService
     {
-        private object _target;
         private readonly Type _visualizerType;
         private readonly VisualizerObjectSource _objectSource;
         private readonly bool _replacementOK;
@@ -25,11 +24,16 @@ namespace Microsoft.VisualStudio.DebuggerVisualizers
 
         public VisualizerDevelopmentHost(object objectToVisualize, Type visualizer, Type visualizerObjectSource, bool replacementOK)
         {
-            _target = objectToVisualize;
+            DebuggeeObject = objectToVisualize;
             _visualizerType = visualizer;
             _objectSource = (VisualizerObjectSource)Activator.CreateInstance(visualizerObjectSource);
             _replacementOK = replacementOK;
         }
+
+        /// <summary>
+        /// The debugged object: the target, or what replaced it.
+        /// </summary>
+        public object DebuggeeObject { get; private set; }
 
         public void ShowVisualizer()
         {
@@ -50,7 +54,7 @@ namespace Microsoft.VisualStudio.DebuggerVisualizers
         object IVisualizerObjectProvider.GetObject()
         {
             var data = new MemoryStream();
-            _objectSource.GetData(_target, data);
+            _objectSource.GetData(DebuggeeObject, data);
             // An object source that wrote nothing gives no object.
             if (data.Length == 0)
             {
@@ -65,7 +69,7 @@ namespace Microsoft.VisualStudio.DebuggerVisualizers
             var data = new MemoryStream();
             new BinaryFormatter().Serialize(data, newObject);
             data.Position = 0;
-            _target = _objectSource.CreateReplacementObject(_target, data);
+            DebuggeeObject = _objectSource.CreateReplacementObject(DebuggeeObject, data);
         }
 
         Stream IVisualizerObjectProvider.TransferData(Stream outgoingData)
@@ -76,7 +80,7 @@ namespace Microsoft.VisualStudio.DebuggerVisualizers
             outgoingData.CopyTo(incoming);
             incoming.Position = 0;
             var reply = new MemoryStream();
-            _objectSource.TransferData(_target, incoming, reply);
+            _objectSource.TransferData(DebuggeeObject, incoming, reply);
             reply.Position = 0;
             return reply;
         }

@@ -26,7 +26,8 @@ namespace IXDETO.CodeVisualizer.Tests
     public class VisualizerTests
     {
         /// <summary>
-        /// Records what the dialog shows, sets NewText as the editor text and ends with Result.
+        /// Records what the dialog shows, then, with the dialog open, types NewText over the editor
+        /// text as a user does (select all, paste) and ends with Save (Result OK) or Exit.
         /// </summary>
         private class DialogDouble : IDialogVisualizerService
         {
@@ -42,11 +43,17 @@ namespace IXDETO.CodeVisualizer.Tests
                 Shown = editor.SourceCodeText;
                 Title = editor.Text;
                 AllText = Texts(editor);
-                if (NewText != null)
+                form.Shown += delegate
                 {
-                    editor.SourceCodeText = NewText;
-                }
-                return Result;
+                    if (NewText != null)
+                    {
+                        FormMainTextEditTests.Select(FormMainTextEditTests.Editor(form), 0, editor.SourceCodeText.Length);
+                        Clipboard.SetText(NewText);
+                        FormMainTextEditTests.Click(form, "menuEditPaste");
+                    }
+                    FormMainTextEditTests.Click(form, Result == DialogResult.OK ? "menuFileSave" : "menuFileExit");
+                };
+                return form.ShowDialog();
             }
 
             private static string Texts(Control control)

@@ -93,7 +93,6 @@ namespace IXDETO.CodeVisualizer.Views
 		public string SourceCodeText
 		{
 			get { return ucTextEditor.Text; }
-			set { ucTextEditor.Text = value; }
 		}
 
 		/// <summary>
@@ -861,7 +860,6 @@ namespace IXDETO.CodeVisualizer.Views
 			// 
 			// saveFileDialog
 			// 
-			// A new file must be allowed: Save as writes the file it names.
 			this.saveFileDialog.CheckFileExists = false;
 			// 
 			// FormMainTextEdit

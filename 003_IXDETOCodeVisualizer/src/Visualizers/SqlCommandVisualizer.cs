@@ -50,9 +50,9 @@ namespace IXDETO.CodeVisualizer.Visualizers
             {
                 using (var displayForm = new FormMainTextEdit())
                 {
-                    // The text is not editable here (false), so edits in the window only travel
-                    // back through TransferData below.
-                    displayForm.Init(queryOptions.SQLCommand, " - SQL Command Visualizer", queryOptions.ConnectionString, false, queryOptions.IsQuery);
+                    // The text is editable when the debugger lets the target change; the edit
+                    // travels back through TransferData below.
+                    displayForm.Init(queryOptions.SQLCommand, " - SQL Command Visualizer", queryOptions.ConnectionString, objectProvider.IsObjectReplaceable, queryOptions.IsQuery);
                     displayForm.SetLanguage(SupportedLanguage.SQL);
                     if (!String.IsNullOrEmpty(queryOptions.ExceptionMessage))
                     {

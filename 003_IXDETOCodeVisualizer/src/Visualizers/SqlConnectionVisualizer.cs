@@ -37,7 +37,7 @@ namespace IXDETO.CodeVisualizer.Visualizers {
             if (sqlCommand == null) return;
 
             FormMainTextEdit f = new FormMainTextEdit();
-            f.Init(sqlCommand.SQLCommand, " - SQL Command Visualizer", sqlCommand.ConnectionString, false, sqlCommand.IsQuery);
+            f.Init(sqlCommand.SQLCommand, " - SQL Command Visualizer", sqlCommand.ConnectionString, objectProvider.IsObjectReplaceable, sqlCommand.IsQuery);
             f.SetLanguage(SupportedLanguage.SQL);
             // Skip the error display when there is no captured exception.
             if (!String.IsNullOrEmpty(sqlCommand.ExceptionMessage)) {
