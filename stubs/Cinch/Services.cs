@@ -15,16 +15,11 @@ namespace Cinch
 
     public interface ISaveFileService
     {
-        string FileName { get; set; }
-        string InitialDirectory { get; set; }
-        string Filter { get; set; }
-        bool? ShowDialog(object owner);
     }
 
     public interface IMessageBoxService
     {
         void ShowError(string message);
-        void ShowInformation(string message);
     }
 
     /// <summary>

@@ -31,18 +31,18 @@ namespace Cinch
     }
 
     /// <summary>
-    /// Common part of the open and save dialogs: the dialog starts from the settings, and a
-    /// confirmed choice is kept in FileName.
+    /// The dialog starts from the settings, and a confirmed choice is kept in FileName.
     /// </summary>
-    public abstract class WPFFileDialogService
+    [Export(typeof(IOpenFileService))]
+    public class WPFOpenFileService : IOpenFileService
     {
         public string FileName { get; set; }
         public string InitialDirectory { get; set; }
         public string Filter { get; set; }
 
-        protected bool? ShowDialog(object owner, bool save)
+        public bool? ShowDialog(object owner)
         {
-            FileDialog dialog = save ? (FileDialog)new SaveFileDialog() : new OpenFileDialog();
+            var dialog = new OpenFileDialog();
             dialog.FileName = FileName;
             dialog.InitialDirectory = InitialDirectory;
             dialog.Filter = Filter;
@@ -54,22 +54,9 @@ namespace Cinch
         }
     }
 
-    [Export(typeof(IOpenFileService))]
-    public class WPFOpenFileService : WPFFileDialogService, IOpenFileService
-    {
-        public bool? ShowDialog(object owner)
-        {
-            return ShowDialog(owner, false);
-        }
-    }
-
     [Export(typeof(ISaveFileService))]
-    public class WPFSaveFileService : WPFFileDialogService, ISaveFileService
+    public class WPFSaveFileService : ISaveFileService
     {
-        public bool? ShowDialog(object owner)
-        {
-            return ShowDialog(owner, true);
-        }
     }
 
     [Export(typeof(IMessageBoxService))]
@@ -78,11 +65,6 @@ namespace Cinch
         public void ShowError(string message)
         {
             MessageBox.Show(message, "Erro", MessageBoxButton.OK, MessageBoxImage.Error);
-        }
-
-        public void ShowInformation(string message)
-        {
-            MessageBox.Show(message, "Informação", MessageBoxButton.OK, MessageBoxImage.Information);
         }
     }
 

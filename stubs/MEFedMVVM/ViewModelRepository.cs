@@ -43,7 +43,7 @@ namespace MEFedMVVM.ViewModelLocator
         private CompositionContainer container;
 
         /// <summary>
-        /// Built over the entry assembly and the Cinch services on first use, unless Initialize ran.
+        /// Built by Initialize.
         /// </summary>
         public CompositionContainer Container
         {
@@ -51,8 +51,6 @@ namespace MEFedMVVM.ViewModelLocator
             {
                 lock (syncRoot)
                 {
-                    if (container == null)
-                        Initialize(Assembly.GetEntryAssembly());
                     return container;
                 }
             }

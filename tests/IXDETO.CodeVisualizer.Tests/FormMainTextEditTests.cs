@@ -30,7 +30,7 @@ namespace IXDETO.CodeVisualizer.Tests
                 .Single(item => item.Name == name);
         }
 
-        private static void Click(Form form, string menuItem)
+        internal static void Click(Form form, string menuItem)
         {
             Item(form, menuItem).PerformClick();
         }
@@ -40,7 +40,7 @@ namespace IXDETO.CodeVisualizer.Tests
             return (T)form.Controls.Find(name, true).Single();
         }
 
-        private static TextEditorControl Editor(Form form)
+        internal static TextEditorControl Editor(Form form)
         {
             return Control<TextEditorControl>(form, "ucTextEditor");
         }
@@ -83,7 +83,7 @@ namespace IXDETO.CodeVisualizer.Tests
             return () => seen;
         }
 
-        private static void Select(TextEditorControl editor, int offset, int length)
+        internal static void Select(TextEditorControl editor, int offset, int length)
         {
             editor.ActiveTextAreaControl.TextArea.SelectionManager.SetSelection(offset, length);
         }
@@ -121,7 +121,7 @@ namespace IXDETO.CodeVisualizer.Tests
                     Assert.Equal(Color.Green.ToArgb(), colourAt(14));
 
                     form.SetLanguage(SupportedLanguage.XML);
-                    form.SourceCodeText = "<a>select</a>";
+                    Editor(form).Text = "<a>select</a>";
                     Assert.Equal(Color.Blue.ToArgb(), colourAt(1));
                     Assert.NotEqual(Color.Blue.ToArgb(), colourAt(4));
                 });
@@ -202,18 +202,17 @@ namespace IXDETO.CodeVisualizer.Tests
             using (var form = Open("one two one two"))
             {
                 var textArea = Editor(form).ActiveTextAreaControl.TextArea;
-                Select(Editor(form), 4, 3);
                 ShowAnd(form, () =>
                 {
                     Click(form, "menuEditFind");
                     var find = form.OwnedForms.OfType<FindAndReplaceForm>().Single();
-                    Assert.Equal("two", find.LookFor);
-                    Click(form, "menuEditFindAgain");
-                    Assert.Equal(15, textArea.Caret.Offset);
+                    Control<TextBox>(find, "txtLookFor").Text = "TWO";
                     Click(form, "menuEditFindAgain");
                     Assert.Equal(7, textArea.Caret.Offset);
-                    Click(form, "menuEditFindAgainreverse");
+                    Click(form, "menuEditFindAgain");
                     Assert.Equal(15, textArea.Caret.Offset);
+                    Click(form, "menuEditFindAgainreverse");
+                    Assert.Equal(7, textArea.Caret.Offset);
 
                     Control<TextBox>(find, "txtLookFor").Text = "three";
                     var message = Answer(form, dialog => dialog.Close());

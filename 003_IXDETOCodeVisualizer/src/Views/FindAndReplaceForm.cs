@@ -8,7 +8,8 @@ namespace IXDETO.CodeVisualizer.Views
 {
     /// <summary>
     /// Find and replace dialog over a TextEditorControl. Its owner keeps one instance, so closing
-    /// only hides it and Find again reuses the last search text. Searches wrap round the text.
+    /// only hides it and Find again reuses the last search text. Searches ignore case and wrap
+    /// round the text.
     /// </summary>
     public class FindAndReplaceForm : Form
     {
@@ -16,9 +17,7 @@ namespace IXDETO.CodeVisualizer.Views
         private readonly TextBox txtLookFor = new TextBox();
         private readonly TextBox txtReplaceWith = new TextBox();
         private readonly Label lblReplaceWith = new Label();
-        private readonly CheckBox chkMatchCase = new CheckBox();
         private readonly Button btnFindNext = new Button();
-        private readonly Button btnFindPrevious = new Button();
         private readonly Button btnReplace = new Button();
         private readonly Button btnReplaceAll = new Button();
 
@@ -33,14 +32,10 @@ namespace IXDETO.CodeVisualizer.Views
             lblReplaceWith.SetBounds(8, 37, 80, 20);
             txtReplaceWith.Name = "txtReplaceWith";
             txtReplaceWith.SetBounds(90, 34, 220, 20);
-            chkMatchCase.Name = "chkMatchCase";
-            chkMatchCase.Text = "Match case";
-            chkMatchCase.SetBounds(90, 60, 220, 20);
             AddButton(btnFindNext, "btnFindNext", "Find next", 0, delegate { FindNext(false, false, NotFoundMessage()); });
-            AddButton(btnFindPrevious, "btnFindPrevious", "Find previous", 1, delegate { FindNext(false, true, NotFoundMessage()); });
-            AddButton(btnReplace, "btnReplace", "Replace", 2, delegate { Replace(); });
-            AddButton(btnReplaceAll, "btnReplaceAll", "Replace all", 3, delegate { ReplaceAll(); });
-            Controls.AddRange(new Control[] { lblLookFor, txtLookFor, lblReplaceWith, txtReplaceWith, chkMatchCase });
+            AddButton(btnReplace, "btnReplace", "Replace", 1, delegate { Replace(); });
+            AddButton(btnReplaceAll, "btnReplaceAll", "Replace all", 2, delegate { ReplaceAll(); });
+            Controls.AddRange(new Control[] { lblLookFor, txtLookFor, lblReplaceWith, txtReplaceWith });
             AcceptButton = btnFindNext;
             ClientSize = new Size(420, 120);
             FormBorderStyle = FormBorderStyle.FixedToolWindow;
@@ -54,17 +49,11 @@ namespace IXDETO.CodeVisualizer.Views
         }
 
         /// <summary>
-        /// Shows the dialog for the editor; a selection on one line becomes the search text. The
-        /// replace fields are shown only in replace mode.
+        /// Shows the dialog for the editor; the replace fields are shown only in replace mode.
         /// </summary>
         public void ShowFor(TextEditorControl editor, bool replaceMode)
         {
             _editor = editor;
-            string selected = editor.ActiveTextAreaControl.TextArea.SelectionManager.SelectedText;
-            if (!string.IsNullOrEmpty(selected) && selected.IndexOf('\n') < 0)
-            {
-                txtLookFor.Text = selected;
-            }
             Text = replaceMode ? "Find and replace" : "Find";
             lblReplaceWith.Visible = txtReplaceWith.Visible = btnReplace.Visible = btnReplaceAll.Visible = replaceMode;
             Owner = editor.FindForm();
@@ -89,13 +78,13 @@ namespace IXDETO.CodeVisualizer.Views
                 if (searchBackward)
                 {
                     int start = caret - textArea.SelectionManager.SelectedText.Length - 1;
-                    found = start >= 0 ? text.LastIndexOf(LookFor, start, Comparison) : -1;
-                    found = found >= 0 ? found : text.LastIndexOf(LookFor, Comparison);
+                    found = start >= 0 ? text.LastIndexOf(LookFor, start, StringComparison.OrdinalIgnoreCase) : -1;
+                    found = found >= 0 ? found : text.LastIndexOf(LookFor, StringComparison.OrdinalIgnoreCase);
                 }
                 else
                 {
-                    found = text.IndexOf(LookFor, caret, Comparison);
-                    found = found >= 0 ? found : text.IndexOf(LookFor, Comparison);
+                    found = text.IndexOf(LookFor, caret, StringComparison.OrdinalIgnoreCase);
+                    found = found >= 0 ? found : text.IndexOf(LookFor, StringComparison.OrdinalIgnoreCase);
                 }
                 if (found >= 0)
                 {
@@ -110,11 +99,6 @@ namespace IXDETO.CodeVisualizer.Views
             return found >= 0;
         }
 
-        private StringComparison Comparison
-        {
-            get { return chkMatchCase.Checked ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase; }
-        }
-
         private string NotFoundMessage()
         {
             return string.Format("Search text «{0}» not found.", LookFor);
@@ -127,7 +111,7 @@ namespace IXDETO.CodeVisualizer.Views
         {
             TextArea textArea = _editor.ActiveTextAreaControl.TextArea;
             string selected = textArea.SelectionManager.SelectedText;
-            if (selected.Length > 0 && string.Equals(selected, LookFor, Comparison))
+            if (selected.Length > 0 && string.Equals(selected, LookFor, StringComparison.OrdinalIgnoreCase))
             {
                 _editor.Document.Replace(textArea.Caret.Offset - selected.Length, selected.Length, txtReplaceWith.Text);
             }
@@ -138,8 +122,7 @@ namespace IXDETO.CodeVisualizer.Views
         {
             int count = 0;
             string text = _editor.Document.TextContent;
-            RegexOptions options = chkMatchCase.Checked ? RegexOptions.None : RegexOptions.IgnoreCase | RegexOptions.CultureInvariant;
-            string replaced = LookFor.Length == 0 ? text : Regex.Replace(text, Regex.Escape(LookFor), delegate { count++; return txtReplaceWith.Text; }, options);
+            string replaced = LookFor.Length == 0 ? text : Regex.Replace(text, Regex.Escape(LookFor), delegate { count++; return txtReplaceWith.Text; }, RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
             if (count == 0)
             {
                 MessageBox.Show(this, NotFoundMessage(), Text);

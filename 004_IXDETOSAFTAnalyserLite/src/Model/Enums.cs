@@ -30,8 +30,6 @@ namespace IXDETO.SAFTAnalyserLite.Model
 
     public enum PaymentStatus { N, A }
 
-    public enum PaymentMechanism { CC, CD, CH, CO, CS, DE, LC, MB, NU, OU, PR, TB, TR }
-
     /// <summary>Which element a Tax's Item holds.</summary>
     [XmlType(Namespace = AuditFile.SaftNamespace, IncludeInSchema = false)]
     public enum ItemChoiceType1 { TaxAmount, TaxPercentage }

@@ -369,9 +369,6 @@ namespace IXDETO.SAFTAnalyserLite.Model
         public DateTime TransactionDate { get; set; }
         public PaymentType PaymentType { get; set; }
         public SourceDocumentsPaymentsPaymentDocumentStatus DocumentStatus { get; set; }
-        [XmlElement("PaymentMethod")]
-        public PaymentMethod[] PaymentMethod { get; set; }
-        public string SourceID { get; set; }
         public DateTime SystemEntryDate { get; set; }
         public string CustomerID { get; set; }
 
@@ -398,17 +395,6 @@ namespace IXDETO.SAFTAnalyserLite.Model
     {
         public PaymentStatus PaymentStatus { get; set; }
         public DateTime PaymentStatusDate { get; set; }
-        public string Reason { get; set; }
-        public string SourceID { get; set; }
-    }
-
-    [XmlType(Namespace = AuditFile.SaftNamespace)]
-    public class PaymentMethod
-    {
-        public PaymentMechanism PaymentMechanism { get; set; }
-        public decimal PaymentAmount { get; set; }
-        [XmlElement(DataType = "date")]
-        public DateTime PaymentDate { get; set; }
     }
 
     /// <summary>Item is the line's DebitAmount or CreditAmount.</summary>

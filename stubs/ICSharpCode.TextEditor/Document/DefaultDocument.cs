@@ -76,8 +76,7 @@ namespace ICSharpCode.TextEditor.Document
 
     public enum DocumentSelectionMode
     {
-        Normal,
-        Additive
+        Normal
     }
 
     public enum LineViewerStyle
