@@ -167,6 +167,9 @@ namespace IXDETO.SAFTAnalyserLite.Tests
             }
         }
 
+        /// <summary>
+        /// The sample's customer C2 is from Spain (ESB12345678): only Portuguese numbers are checked.
+        /// </summary>
         [Fact]
         public void OpeningAFileReportsABadTaxNumberOnItsRowInTheErrorMessagesTool()
         {

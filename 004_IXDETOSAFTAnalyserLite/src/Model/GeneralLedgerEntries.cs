@@ -36,10 +36,7 @@ namespace IXDETO.SAFTAnalyserLite.Model
         public string DocArchivalNumber { get; set; }
         public TransactionType TransactionType { get; set; }
         public DateTime GLPostingDate { get; set; }
-        /// <summary>The DebitLine and CreditLine elements of Lines, in file order.</summary>
-        [XmlArray("Lines")]
-        [XmlArrayItem("DebitLine", typeof(DebitLine))]
-        [XmlArrayItem("CreditLine", typeof(CreditLine))]
+        [XmlElement("Line")]
         public GeneralLedgerEntriesJournalTransactionLine[] Line { get; set; }
 
         public override string Pk { get { return TransactionID; } }
@@ -62,15 +59,5 @@ namespace IXDETO.SAFTAnalyserLite.Model
         public ItemChoiceType4 ItemElementName { get; set; }
 
         public override string Pk { get { return RecordID; } }
-    }
-
-    [XmlType(Namespace = AuditFile.SaftNamespace)]
-    public class DebitLine : GeneralLedgerEntriesJournalTransactionLine
-    {
-    }
-
-    [XmlType(Namespace = AuditFile.SaftNamespace)]
-    public class CreditLine : GeneralLedgerEntriesJournalTransactionLine
-    {
     }
 }

@@ -189,8 +189,8 @@ namespace IXDETO.SAFTAnalyserLite.SAFT {
         #region Tax registration numbers
 
         /// <summary>
-        /// Records each invalid tax registration number of the header, customers and suppliers as an
-        /// error of that row.
+        /// Records each invalid tax registration number of the header, and of the customers and suppliers
+        /// whose billing address is in Portugal, as an error of that row.
         /// </summary>
         internal void CheckTaxRegistrationNumbers() {
             if (SaftFile == null)
@@ -200,11 +200,11 @@ namespace IXDETO.SAFTAnalyserLite.SAFT {
             if (SaftFile.MasterFiles == null)
                 return;
             foreach (var c in SaftFile.MasterFiles.Customer ?? new Customer[0]) {
-                if (!Validations.Validations.CheckTaxRegistrationNumber(c.CustomerTaxID))
+                if (c.BillingAddress != null && c.BillingAddress.Country == "PT" && !Validations.Validations.CheckTaxRegistrationNumber(c.CustomerTaxID))
                     AddError(string.Format("NIF do cliente {0} inválido: {1}", c.CustomerID, c.CustomerTaxID), typeof(Customer), c.Pk);
             }
             foreach (var s in SaftFile.MasterFiles.Supplier ?? new Supplier[0]) {
-                if (!Validations.Validations.CheckTaxRegistrationNumber(s.SupplierTaxID))
+                if (s.BillingAddress != null && s.BillingAddress.Country == "PT" && !Validations.Validations.CheckTaxRegistrationNumber(s.SupplierTaxID))
                     AddError(string.Format("NIF do fornecedor {0} inválido: {1}", s.SupplierID, s.SupplierTaxID), typeof(Supplier), s.Pk);
             }
         }
