@@ -171,6 +171,45 @@ namespace IXDETO.CodeVisualizer.Tests
             }
         }
 
+        /// <summary>
+        /// Types the name of a file that does not exist yet into the save dialog (under Mono a form of
+        /// its own) and saves; a refusal (a message over the dialog) is recorded and the dialog cancelled.
+        /// </summary>
+        [Fact]
+        public void SaveAs_WritesTheTextToANewFile()
+        {
+            var fileName = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".sql");
+            string refused = null;
+            bool saved = false;
+            using (var form = Open("SELECT 1"))
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += delegate
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != form && f.Visible);
+                    var controls = dialog == null ? new Control[0] : dialog.Controls.Cast<Control>().ToArray();
+                    if (dialog != null && !controls.OfType<ComboBox>().Any())
+                    {
+                        refused = dialog.Text;
+                        dialog.Close();
+                    }
+                    else if (dialog != null && (!saved || refused != null))
+                    {
+                        controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
+                        var button = controls.OfType<Button>().Single(b => b.Text == (saved ? "Cancel" : "Save"));
+                        saved = true;
+                        dialog.BeginInvoke((Action)button.PerformClick);
+                    }
+                };
+                timer.Start();
+                ShowAnd(form, () => Click(form, "menuFileSaveAs"));
+            }
+
+            Assert.Null(refused);
+            Assert.Equal("SELECT 1", File.ReadAllText(fileName));
+            File.Delete(fileName);
+        }
+
         [Fact]
         public void CutCopyPasteDelete_EditTheSelection()
         {

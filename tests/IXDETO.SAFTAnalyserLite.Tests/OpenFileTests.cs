@@ -22,7 +22,7 @@ namespace IXDETO.SAFTAnalyserLite.Tests
         /// <summary>
         /// Receives what the workspace broadcasts, as the panes do.
         /// </summary>
-        class Listener
+        internal class Listener
         {
             internal AuditFile Opened;
             internal string Exception;
@@ -91,6 +91,7 @@ namespace IXDETO.SAFTAnalyserLite.Tests
             Assert.Equal(new[] { "GR A/7" }, invoice.ShipFrom.DeliveryID);
             Assert.Equal(0.49m, invoice.DocumentTotals.Settlement.Single().SettlementAmount);
             Assert.Equal("FT A/1", invoice.Line[1].InvoiceNo);
+            Assert.Equal("FT A/0", invoice.Line[1].References.Single().Reference);
             Assert.Equal(ItemChoiceType5.CreditAmount, invoice.Line[1].ItemElementName);
             Assert.Equal("Maia", file.MasterFiles.Customer.Single().ShipToAddress.Single().City);
             Assert.Equal(23m, file.MasterFiles.TaxTable.Single().Item);

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Cinch;
 using IXDETO.SAFTAnalyserLite.Model;
@@ -142,6 +143,7 @@ namespace IXDETO.SAFTAnalyserLite.Tests
             pane.PropertyChanged += (s, e) => { if (e.PropertyName == "TotalCredit") declaredWhenNotified = pane.TotalCredit; };
             Open();
 
+            // Two transactions in three journals, one of them empty.
             var total = 49.20m.ToString("c");
             Assert.Equal(total, declaredWhenNotified);
             Assert.Equal(2, pane.DocNumberOfEntries);
@@ -155,7 +157,7 @@ namespace IXDETO.SAFTAnalyserLite.Tests
             pane.FilterTransactionLines = "creditamount";
             Assert.Equal("211", pane.TransactionLines.Single().AccountID);
             pane.FilterGeneralLedgerEntriesJournal = "";
-            Assert.Equal(2, pane.GeneralLedgerEntriesJournal.Length);
+            Assert.Equal(3, pane.GeneralLedgerEntriesJournal.Length);
         }
 
         [Fact]
@@ -218,12 +220,22 @@ namespace IXDETO.SAFTAnalyserLite.Tests
             Assert.Equal(new[] { "RC A/1" }, Keys(pane.Payment));
             pane.FilterPayment = "c2";
             Assert.Equal(new[] { "RC A/2" }, Keys(pane.Payment));
+            Open();
+            Assert.Same(SaftAnalyser.Instance.SaftFile.SourceDocuments.Payments.Payment, pane.Payment);
             pane.FilterPayment = "";
             Assert.Equal(2, pane.Payment.Length);
 
             pane.CurrentPayment = pane.Payment[0];
             Assert.Equal(24.6m.ToString("c"), pane.DocGrossTotal);
+            pane.FilterLines = "fs a";
+            Assert.Empty(pane.CurrentPaymentLines);
+            pane.CurrentPayment = pane.Payment[1];
+            Assert.Equal(61.5m.ToString("c"), pane.DocGrossTotal);
+            Assert.Same(pane.Payment[1].Line.Single(), pane.CurrentPaymentLines.Single());
+            pane.CurrentPayment = pane.Payment[0];
             pane.ShowAllLines = true;
+            Assert.Same(pane.Payment[1].Line.Single(), pane.CurrentPaymentLines.Single());
+            pane.FilterLines = "";
             Assert.Equal(2, pane.CurrentPaymentLines.Length);
             using (var book = Export(() => pane.DoOpenExcelCommand.Execute(null)))
                 Assert.Equal("FS A/1", book.Workbook.Worksheets["SAFT Payment Lines"].Cells["I5"].Value);
@@ -233,6 +245,62 @@ namespace IXDETO.SAFTAnalyserLite.Tests
             Assert.Same(pane.CurrentPayment, Assert.IsType<PaymentViewModel>(Workspace.Instance.ActiveDocument).CurrentPayment);
             pane.ShowCustomerCommand.Execute(null);
             Assert.Equal("C1", Assert.IsType<CustomersViewModel>(Workspace.Instance.ActiveDocument).Customer.CustomerID);
+        }
+
+        /// <summary>
+        /// A file without the optional parts, then one whose payments section holds no receipts: the
+        /// panes stay empty, and their filters and switches have nothing to work on.
+        /// </summary>
+        [Fact]
+        public void PanesOfAFileWithoutTheirPartStayEmpty()
+        {
+            var ledger = Pane<GeneralLedgerEntriesViewModel>(SaftPart.GeneralLedgerEntries);
+            var accounts = Pane<GeneralLedgerViewModel>(SaftPart.GeneralLedger);
+            var suppliers = Pane<SupplierViewModel>(SaftPart.Supplier);
+            var products = Pane<ProdutsViewModel>(SaftPart.Products);
+            var taxes = Pane<TaxViewModel>(SaftPart.Tax);
+            var payments = Pane<PaymentsViewModel>(SaftPart.Payments);
+            Open();
+            string declared = "";
+            ledger.PropertyChanged += (s, e) => { if (e.PropertyName == "TotalCredit") declared = ledger.TotalCredit; };
+            var sample = File.ReadAllText(SampleFile);
+            var noParts = Path.GetTempFileName();
+            File.WriteAllText(noParts, Regex.Replace(sample, @"<(GeneralLedger|Supplier|Product|TaxTable|GeneralLedgerEntries|SourceDocuments)>.*?</\1>", "", RegexOptions.Singleline));
+            var noReceipts = Path.GetTempFileName();
+            File.WriteAllText(noReceipts, Regex.Replace(sample, "<Payment>.*?</Payment>", "", RegexOptions.Singleline));
+            try
+            {
+                Workspace.Instance.OpenSaftFile(noParts);
+                Assert.Equal("Painéis Lda", SaftAnalyser.Instance.SaftFile.Header.CompanyName);
+                Assert.Null(declared);
+                ledger.FilterGeneralLedgerEntriesJournal = "compras";
+                ledger.FilterTransactions = "1";
+                ledger.FilterTransactionLines = "1";
+                accounts.Filter = "caixa";
+                suppliers.Filter = "braga";
+                products.Filter = "caneta";
+                taxes.Filter = "iva";
+                payments.FilterPayment = "rc";
+                payments.ShowAllLines = true;
+                payments.ShowAllLines = false;
+                Assert.All(new object[] { ledger.GeneralLedgerEntriesJournal, ledger.Transactions, ledger.TransactionLines, accounts.GeneralLedger,
+                    suppliers.Suppliers, products.Products, taxes.TaxTable, payments.Payments, payments.Payment, payments.CurrentPaymentLines }, Assert.Null);
+
+                Workspace.Instance.OpenSaftFile(noReceipts);
+                Assert.NotNull(payments.Payments);
+                payments.FiltroDataInicio = new DateTime(2014, 1, 1);
+                payments.FilterPayment = "rc";
+                payments.ShowAllLines = true;
+                Assert.Null(payments.Payment);
+                Assert.Null(payments.CurrentPaymentLines);
+            }
+            finally
+            {
+                payments.ShowAllLines = false;
+                payments.FilterPayment = "";
+                File.Delete(noParts);
+                File.Delete(noReceipts);
+            }
         }
 
         [Fact]

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -132,6 +134,14 @@ namespace IXDETO.SAFTAnalyserLite.Tests
             Assert.Contains("<D>", privateKey.PrivateKey);
             Func<string, string> modulus = xml => Regex.Match(xml, "<Modulus>.*</Modulus>").Value;
             Assert.Equal(modulus(publicKey.PublicKey), modulus(privateKey.PrivateKey));
+
+            // The tool's constructor reaches ServiceResolver (WPF): made without it, with no dialog.
+            var listener = new OpenFileTests.Listener();
+            var tool = (ConvertPemKeyViewModel)FormatterServices.GetUninitializedObject(typeof(ConvertPemKeyViewModel));
+            tool.PemFileName = Data("saft_1.03.xml");
+            typeof(ConvertPemKeyViewModel).GetMethod("OpenPemFile", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tool, new object[] { null });
+            Assert.True(listener.ExceptionFound.Wait(TimeSpan.FromSeconds(10)));
+            GC.KeepAlive(listener);
         }
 
         /// <summary>

@@ -36,20 +36,20 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
 
         internal override void ResetSaftFile()
         {
-            GeneralLedgerEntriesJournal = null;
             Journal = null;
             Transactions = null;
             Transaction = null;
             TransactionLines = null;
 
             // Zeroed explicitly because assigning null to GeneralLedgerEntriesJournal skips the
-            // block that recomputes these values.
+            // block that recomputes these values; that assignment then notifies them.
             DocNumberOfEntries = 0;
             DocTotalCredit = null;
             DocTotalDebit = null;
             NumberOfEntries = null;
             TotalCredit = null;
             TotalDebit = null;
+            GeneralLedgerEntriesJournal = null;
         }
 
         /// <summary>
@@ -99,32 +99,32 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
                 // from the file.
                 if (generalLedgerEntriesJournal != null)
                 {
-                    // Counts journals, not transactions, so after filtering it reflects only the
-                    // journals still shown.
-                    DocNumberOfEntries = generalLedgerEntriesJournal.Length;                    
+                    // Counts the transactions of the journals still shown, as NumberOfEntries
+                    // counts the file's; a journal may hold none.
+                    DocNumberOfEntries = generalLedgerEntriesJournal.Where(c => c.Transaction != null).Sum(c => c.Transaction.Length);
                     // Only lines whose ItemElementName is CreditAmount count; each amount is
                     // rounded to 2 places away from zero before summing, so 1.005 adds 1.01 and
                     // -1.005 adds -1.01.
-                    DocTotalCredit = generalLedgerEntriesJournal.Sum(c => c.Transaction.Sum(t => t.Line.Sum(l =>
+                    DocTotalCredit = generalLedgerEntriesJournal.Where(c => c.Transaction != null).Sum(c => c.Transaction.Sum(t => t.Line.Sum(l =>
                                                                  l.ItemElementName == ItemChoiceType4.CreditAmount ? 
                                                                     Math.Round(l.Item, 2, MidpointRounding.AwayFromZero) : 
                                                                     (decimal)0))).ToString("c");
                     // Same rule as the credit total, restricted to DebitAmount lines, so a line is
                     // never counted on both sides.
-                    DocTotalDebit = generalLedgerEntriesJournal.Sum(c => c.Transaction.Sum(t => t.Line.Sum(l =>
+                    DocTotalDebit = generalLedgerEntriesJournal.Where(c => c.Transaction != null).Sum(c => c.Transaction.Sum(t => t.Line.Sum(l =>
                                                                             l.ItemElementName == ItemChoiceType4.DebitAmount ?
                                                                                Math.Round(l.Item, 2, MidpointRounding.AwayFromZero) :
                                                                                (decimal)0))).ToString("c");
-                    // The six summary properties are plain auto-properties with no change
-                    // notification of their own, so the view only sees new values when these
-                    // events are raised here.
-                    NotifyPropertyChanged(ObservableHelper.CreateArgs<GeneralLedgerEntriesViewModel>(x => x.DocNumberOfEntries));
-                    NotifyPropertyChanged(ObservableHelper.CreateArgs<GeneralLedgerEntriesViewModel>(x => x.DocTotalCredit));
-                    NotifyPropertyChanged(ObservableHelper.CreateArgs<GeneralLedgerEntriesViewModel>(x => x.DocTotalDebit));
-                    NotifyPropertyChanged(ObservableHelper.CreateArgs<GeneralLedgerEntriesViewModel>(x => x.NumberOfEntries));
-                    NotifyPropertyChanged(ObservableHelper.CreateArgs<GeneralLedgerEntriesViewModel>(x => x.TotalCredit));
-                    NotifyPropertyChanged(ObservableHelper.CreateArgs<GeneralLedgerEntriesViewModel>(x => x.TotalDebit));
                 }
+                // The six summary properties are plain auto-properties with no change
+                // notification of their own, so the view only sees new values when these
+                // events are raised here.
+                NotifyPropertyChanged(ObservableHelper.CreateArgs<GeneralLedgerEntriesViewModel>(x => x.DocNumberOfEntries));
+                NotifyPropertyChanged(ObservableHelper.CreateArgs<GeneralLedgerEntriesViewModel>(x => x.DocTotalCredit));
+                NotifyPropertyChanged(ObservableHelper.CreateArgs<GeneralLedgerEntriesViewModel>(x => x.DocTotalDebit));
+                NotifyPropertyChanged(ObservableHelper.CreateArgs<GeneralLedgerEntriesViewModel>(x => x.NumberOfEntries));
+                NotifyPropertyChanged(ObservableHelper.CreateArgs<GeneralLedgerEntriesViewModel>(x => x.TotalCredit));
+                NotifyPropertyChanged(ObservableHelper.CreateArgs<GeneralLedgerEntriesViewModel>(x => x.TotalDebit));
             }
         }
 
@@ -194,7 +194,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
         private string filterGeneralLedgerEntriesJournal;
         /// <summary>
         /// Always filters the full journal list from the file, never the currently filtered one; an
-        /// empty filter restores the full list.
+        /// empty filter restores the full list. Without journals there is nothing to filter.
         /// </summary>
         public string FilterGeneralLedgerEntriesJournal
         {
@@ -202,6 +202,11 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
             set
             {
                 filterGeneralLedgerEntriesJournal = value;
+                if (SaftAnalyser.Instance.SaftFile == null || SaftAnalyser.Instance.SaftFile.GeneralLedgerEntries == null ||
+                    SaftAnalyser.Instance.SaftFile.GeneralLedgerEntries.Journal == null)
+                {
+                    return;
+                }
                 if (string.IsNullOrEmpty(filterGeneralLedgerEntriesJournal))
                 {
                     GeneralLedgerEntriesJournal = SaftAnalyser.Instance.SaftFile.GeneralLedgerEntries.Journal;
@@ -218,7 +223,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
 
         private string filterTransactions;
         /// <summary>
-        /// Filters the selected journal's transactions and requires Journal to be set.
+        /// Filters the selected journal's transactions; with none there is nothing to filter.
         /// </summary>
         public String FilterTransactions
         {
@@ -226,6 +231,10 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
             set
             {
                 filterTransactions = value;
+                if (Journal == null || Journal.Transaction == null)
+                {
+                    return;
+                }
                 if (string.IsNullOrEmpty(filterTransactions))
                 {
                     Transactions = Journal.Transaction;
@@ -259,7 +268,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
 
         private string filterTransactionLines;
         /// <summary>
-        /// Filters the selected transaction's lines and requires Transaction to be set.
+        /// Filters the selected transaction's lines; with none selected there is nothing to filter.
         /// </summary>
         public String FilterTransactionLines
         {
@@ -267,6 +276,10 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
             set
             {
                 filterTransactionLines = value;
+                if (Transaction == null)
+                {
+                    return;
+                }
                 if (string.IsNullOrEmpty(filterTransactionLines))
                 {
                     TransactionLines = Transaction.Line;

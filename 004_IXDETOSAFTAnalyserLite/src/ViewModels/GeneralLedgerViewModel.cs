@@ -57,6 +57,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
         private string filter;
         /// <summary>
         /// Each change filters the full account list from the file; an empty filter restores it.
+        /// Without accounts there is nothing to filter.
         /// </summary>
         public String Filter
         {
@@ -64,6 +65,11 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
             set
             {
                 filter = value;
+                if (SaftAnalyser.Instance.SaftFile == null || SaftAnalyser.Instance.SaftFile.MasterFiles == null ||
+                    SaftAnalyser.Instance.SaftFile.MasterFiles.GeneralLedger == null)
+                {
+                    return;
+                }
                 if (String.IsNullOrEmpty(filter))
                 {
                     GeneralLedger = SaftAnalyser.Instance.SaftFile.MasterFiles.GeneralLedger;

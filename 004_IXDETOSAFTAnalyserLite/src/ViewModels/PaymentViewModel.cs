@@ -230,11 +230,11 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
 
                     // sum 
                     WsLines.Cells[string.Format("B{0}", r + 2)].Formula = string.Format("SUM(B2:B{0})", r + 1);
-                    WsLines.Cells[string.Format("C{0}", r + 2)].Formula = string.Format("SUM(C2:C{0})", r + 1);
+                    WsLines.Cells[string.Format("D{0}", r + 2)].Formula = string.Format("SUM(D2:D{0})", r + 1);
                     WsLines.Cells[string.Format("E{0}", r + 2)].Formula = string.Format("SUM(E2:E{0})", r + 1);
 
                     // The table spans the header down to the last written row, r-1.
-                    WsLines.Tables.Add(new ExcelAddressBase(1, 1, r - 1, 9), "PaymentLines");
+                    WsLines.Tables.Add(new ExcelAddressBase(1, 1, r - 1, 10), "PaymentLines");
                     WsLines.Tables["PaymentLines"].TableStyle = TableStyles.Medium9;
 
                     // Each line row sits above its grouped source-document rows, so the outline

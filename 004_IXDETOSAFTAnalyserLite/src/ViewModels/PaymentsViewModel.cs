@@ -69,7 +69,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
             {
                 // Loads lazily from the analyser when nothing has been set yet, which covers views
                 // created after the file was opened.
-                if (payments == null && SaftAnalyser.Instance.SaftFile != null)
+                if (payments == null && SaftAnalyser.Instance.SaftFile != null && SaftAnalyser.Instance.SaftFile.SourceDocuments != null)
                     payments = SaftAnalyser.Instance.SaftFile.SourceDocuments.Payments;
 
                 return payments;
@@ -80,9 +80,9 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
                 payments = value;
                 NotifyPropertyChanged(ObservableHelper.CreateArgs<PaymentsViewModel>(x => x.Payments));
 
-                // Totals are only recomputed when no reference filter is active; with a filter the
-                // previous figures stay on screen.
-                if (payments == null || !String.IsNullOrEmpty(FilterPayment))
+                // Each file's receipts and totals are loaded, whatever reference filter is typed; a
+                // payments section without receipts has none to show.
+                if (payments == null || payments.Payment == null)
                     return;
 
                 DocNumberOfEntries = payments.Payment.Length;
@@ -108,6 +108,8 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
                 // the date range without re-running the date filter over the list set just below.
                 filtroDataInicio = payments.Payment.Min(i => i.DocumentStatus.PaymentStatusDate);
                 filtroDataFim = payments.Payment.Max(i => i.DocumentStatus.PaymentStatusDate);
+                NotifyPropertyChanged(ObservableHelper.CreateArgs<PaymentsViewModel>(x => x.FiltroDataInicio));
+                NotifyPropertyChanged(ObservableHelper.CreateArgs<PaymentsViewModel>(x => x.FiltroDataFim));
                 Payment = payments.Payment;
             }
         }
@@ -137,9 +139,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
 
                 NotifyPropertyChanged(ObservableHelper.CreateArgs<PaymentsViewModel>(x => x.CurrentPayment));
 
-                // Totals and lines are skipped while a line filter is active, so the filtered line
-                // list is not replaced when the selection changes.
-                if (currentPayment == null || !String.IsNullOrEmpty(FilterLines))
+                if (currentPayment == null)
                     return;
 
                 // Debit lines count negative via Operation, so a receipt with credit 100 at 23%
@@ -160,10 +160,9 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
                 NotifyPropertyChanged(ObservableHelper.CreateArgs<PaymentsViewModel>(x => x.TaxPayable));
 
 
-                // In show-all mode the line grid keeps every receipt's lines, so selecting a
-                // receipt must not narrow it.
-                if (!ShowAllLines)
-                    CurrentPaymentLines = currentPayment.Line;
+                // The line grid shows this receipt's lines through the line filter; in show-all mode
+                // it keeps every receipt's lines.
+                FilterLines = FilterLines;
             }
         }
 
@@ -205,12 +204,8 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
 
                 NotifyPropertyChanged(ObservableHelper.CreateArgs<PaymentsViewModel>(x => x.ShowAllLines));
 
-                // Turning the mode off reads CurrentPayment.Line, so a receipt must be selected
-                // first.
-                if (showAllLines)
-                    CurrentPaymentLines = Payments.Payment.SelectMany(i => i.Line).ToArray();
-                else
-                    CurrentPaymentLines = CurrentPayment.Line;
+                // Every receipt's lines or the selected receipt's, through the line filter.
+                FilterLines = FilterLines;
             }
         }
 
@@ -253,7 +248,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
         /// </summary>
         private void FilterInvoicesByDate()
         {
-            if (SaftAnalyser.Instance.SaftFile != null && SaftAnalyser.Instance.SaftFile.SourceDocuments.Payments != null)
+            if (Payments != null && Payments.Payment != null)
             {
                 // Filters on TransactionDate, while the initial range is taken from
                 // PaymentStatusDate, so a receipt can fall outside the starting range.
@@ -276,6 +271,8 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
             set
             {
                 filterPayment = value;
+                if (Payments == null || Payments.Payment == null)
+                    return;
                 // An empty filter restores the full list from the loaded file, not the
                 // date-filtered one.
                 if (String.IsNullOrEmpty(filterPayment))
@@ -298,14 +295,17 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
             set
             {
                 filterLines = value;
-                // Needs a selected receipt; an empty filter restores its full line list.
-                if (String.IsNullOrEmpty(filterLines))
-                    CurrentPaymentLines = CurrentPayment.Line;
+                // Filters every receipt's lines in show-all mode, else the selected receipt's; an
+                // empty filter restores the full list.
+                var linhas = ShowAllLines ? (Payments != null && Payments.Payment != null ? Payments.Payment.SelectMany(i => i.Line).ToArray() : null)
+                                          : (CurrentPayment != null ? CurrentPayment.Line : null);
+                if (linhas == null || String.IsNullOrEmpty(filterLines))
+                    CurrentPaymentLines = linhas;
                 else
                 {
                     // A line matches on its line number or on any originating document number it
                     // refers to.
-                    var lista = CurrentPayment.Line.Where(l => l.LineNumber.IndexOf(filterLines, StringComparison.OrdinalIgnoreCase) >= 0 || l.SourceDocumentID.Any(s => s.OriginatingON.IndexOf(filterLines, StringComparison.OrdinalIgnoreCase) >= 0)); 
+                    var lista = linhas.Where(l => l.LineNumber.IndexOf(filterLines, StringComparison.OrdinalIgnoreCase) >= 0 || l.SourceDocumentID.Any(s => s.OriginatingON.IndexOf(filterLines, StringComparison.OrdinalIgnoreCase) >= 0)); 
 
                     CurrentPaymentLines = lista.ToArray();
                 }

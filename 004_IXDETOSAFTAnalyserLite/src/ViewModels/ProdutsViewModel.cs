@@ -67,7 +67,8 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
             set
             {
                 filter = value;
-                if (SaftAnalyser.Instance.SaftFile == null || SaftAnalyser.Instance.SaftFile.MasterFiles == null)
+                if (SaftAnalyser.Instance.SaftFile == null || SaftAnalyser.Instance.SaftFile.MasterFiles == null ||
+                    SaftAnalyser.Instance.SaftFile.MasterFiles.Product == null)
                 {
                     return;
                 }

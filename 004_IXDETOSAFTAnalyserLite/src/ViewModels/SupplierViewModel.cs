@@ -53,8 +53,8 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
         }
 
         /// <summary>
-        /// The filter text is stored even with no file loaded, but the list is only recomputed once
-        /// a file exists.
+        /// The filter text is stored even with no suppliers loaded, but the list is only recomputed
+        /// once a file with suppliers exists.
         /// </summary>
         public string Filter
         {
@@ -62,14 +62,13 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
             set
             {
                 filter = value;
-                if (SaftAnalyser.Instance.SaftFile == null)
+                if (SaftAnalyser.Instance.SaftFile == null || SaftAnalyser.Instance.SaftFile.MasterFiles == null ||
+                    SaftAnalyser.Instance.SaftFile.MasterFiles.Supplier == null)
                 {
                     return;
                 }
                 if (string.IsNullOrEmpty(filter))
                 {
-                    // Assumes MasterFiles is present. LoadSuppliers checks this, but this path
-                    // does not.
                     this.Suppliers = SaftAnalyser.Instance.SaftFile.MasterFiles.Supplier;
                 }
                 else

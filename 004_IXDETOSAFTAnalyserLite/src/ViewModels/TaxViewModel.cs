@@ -87,9 +87,9 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
             {
                 filter = value;
 
-                // With no file loaded, the filter is only stored. With a file loaded, MasterFiles
-                // is assumed non-null.
-                if (SaftAnalyser.Instance.SaftFile != null)
+                // With no tax table loaded, the filter is only stored.
+                if (SaftAnalyser.Instance.SaftFile != null && SaftAnalyser.Instance.SaftFile.MasterFiles != null &&
+                    SaftAnalyser.Instance.SaftFile.MasterFiles.TaxTable != null)
                 {
                     if (string.IsNullOrEmpty(filter))
                     {

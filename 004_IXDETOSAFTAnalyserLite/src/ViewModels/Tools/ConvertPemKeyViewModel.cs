@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Xml.Linq;
 using Cinch;
@@ -90,14 +91,23 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels.Tools
             if (File.Exists(PemFileName))
             {
                 PemText = File.ReadAllText(PemFileName);
-                var rsa = new RSAKeys();
-                rsa.DecodePEMKey(PemText);
-                // The public key wins, and the private key is used only when no public key was
-                // decoded. Parse throws if the chosen text is not XML.
-                var val= string.IsNullOrEmpty(rsa.PublicKey) ? rsa.PrivateKey : rsa.PublicKey;
-                var xdoc = XDocument.Parse(val);
-                // XDocument.ToString() indents the XML with one element per line.
-                RsaSetings = xdoc.ToString();
+                try
+                {
+                    var rsa = new RSAKeys();
+                    rsa.DecodePEMKey(PemText);
+                    // The public key wins, and the private key is used only when no public key was
+                    // decoded.
+                    var val= string.IsNullOrEmpty(rsa.PublicKey) ? rsa.PrivateKey : rsa.PublicKey;
+                    var xdoc = XDocument.Parse(val);
+                    // XDocument.ToString() indents the XML with one element per line.
+                    RsaSetings = xdoc.ToString();
+                }
+                catch (Exception ex)
+                {
+                    // A file that holds no key reaches the user as a message, as a file that does
+                    // not read does.
+                    Mediator.Instance.NotifyColleaguesAsync<string>("EXCEPTION_FOUND", ex.Message);
+                }
             }
         }
         #endregion
