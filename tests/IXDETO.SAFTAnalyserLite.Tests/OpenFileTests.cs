@@ -15,7 +15,7 @@ using Xunit;
 namespace IXDETO.SAFTAnalyserLite.Tests
 {
     /// <summary>
-    /// S2: opening each version through Workspace.
+    /// Opening each version through Workspace.
     /// </summary>
     public class OpenFileTests
     {

@@ -19,7 +19,7 @@ using Xunit;
 namespace IXDETO.SAFTAnalyserLite.Tests
 {
     /// <summary>
-    /// S3-S17 and S27: the panes as the workspace shows them, filled by opening Data/saft_panes.xml.
+    /// The panes as the workspace shows them, filled by opening Data/saft_panes.xml.
     /// </summary>
     public class PanesTests
     {

@@ -15,7 +15,7 @@ using Xunit;
 namespace IXDETO.SAFTAnalyserLite.Tests
 {
     /// <summary>
-    /// S18-S25: schema and hash validation, hash generation, PEM keys, tax numbers and settings, as
+    /// Schema and hash validation, hash generation, PEM keys, tax numbers and settings, as
     /// the SAF-T pane, the tools and the settings pane call them.
     /// </summary>
     public class ValidationTests
