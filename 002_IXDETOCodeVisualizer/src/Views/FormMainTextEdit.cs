@@ -3,7 +3,6 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using ICSharpCode.TextEditor;
 using ICSharpCode.TextEditor.Actions;
@@ -428,9 +427,9 @@ namespace IXDETO.CodeVisualizer.Views
 		/// Appends " *" to the caption, or removes its last two characters, which matches the
 		/// suffix appended here.
 		/// </summary>
-		private void SetModifiedFlag(TextEditorControl editor, bool flag)
+		private void SetModifiedFlag(TextEditorControl editor, bool modified)
 		{
-			if (IsModified(editor) != flag)
+			if (IsModified(editor) != modified)
 			{
 				Control ctrl = editor.Parent;
 				if (IsModified(editor))
@@ -452,27 +451,22 @@ namespace IXDETO.CodeVisualizer.Views
 			}
 			TextArea ctlTextArea = editor.ActiveTextAreaControl.TextArea;
 			editor.BeginUpdate();
-			IDocument lockObj = null;
-			bool lockTaken = false;
 			try
 			{
-				// The document stays locked for the whole action, and lockTaken ensures Exit runs
-				// only if Enter succeeded.
-				Monitor.Enter(lockObj = editor.Document, ref lockTaken);
-				action.Execute(ctlTextArea);
-				// After the action, a leftover normal-mode selection is cleared when the area is
-				// set to auto-clear.
-				if (ctlTextArea.SelectionManager.HasSomethingSelected && ctlTextArea.AutoClearSelection && ctlTextArea.Document.TextEditorProperties.DocumentSelectionMode == DocumentSelectionMode.Normal)
+				// The document stays locked for the whole action.
+				lock (editor.Document)
 				{
-					ctlTextArea.SelectionManager.ClearSelection();
+					action.Execute(ctlTextArea);
+					// After the action, a leftover normal-mode selection is cleared when the area is
+					// set to auto-clear.
+					if (ctlTextArea.SelectionManager.HasSomethingSelected && ctlTextArea.AutoClearSelection && ctlTextArea.Document.TextEditorProperties.DocumentSelectionMode == DocumentSelectionMode.Normal)
+					{
+						ctlTextArea.SelectionManager.ClearSelection();
+					}
 				}
 			}
 			finally
 			{
-				if (lockTaken)
-				{
-					Monitor.Exit(lockObj);
-				}
 				// EndUpdate pairs with BeginUpdate above, so repainting resumes even when the
 				// action throws. The caret is then redrawn at its new position.
 				editor.EndUpdate();

@@ -94,7 +94,7 @@ namespace IXDETO.CodeVisualizer.Views
             }
             if (found < 0 && messageIfNotFound != null)
             {
-                MessageBox.Show(viaF3 && _editor != null ? (IWin32Window)_editor.FindForm() : this, messageIfNotFound, Text);
+                MessageBox.Show(viaF3 && _editor != null ? _editor.FindForm() : this, messageIfNotFound, Text);
             }
             return found >= 0;
         }

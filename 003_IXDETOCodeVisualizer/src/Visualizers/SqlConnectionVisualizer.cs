@@ -32,21 +32,21 @@ namespace IXDETO.CodeVisualizer.Visualizers {
                 throw new ArgumentNullException("objectProvider");
             }
 
-            SQLQueryOptions sqlCommand = objectProvider.GetObject() as SQLQueryOptions;
+            SQLQueryOptions queryOptions = objectProvider.GetObject() as SQLQueryOptions;
             // When the object source yields anything other than SQLQueryOptions, nothing is shown.
-            if (sqlCommand == null) return;
+            if (queryOptions == null) return;
 
-            FormMainTextEdit f = new FormMainTextEdit();
-            f.Init(sqlCommand.SQLCommand, " - SQL Command Visualizer", sqlCommand.ConnectionString, objectProvider.IsObjectReplaceable, sqlCommand.IsQuery);
-            f.SetLanguage(SupportedLanguage.SQL);
+            FormMainTextEdit displayForm = new FormMainTextEdit();
+            displayForm.Init(queryOptions.SQLCommand, " - SQL Command Visualizer", queryOptions.ConnectionString, objectProvider.IsObjectReplaceable, queryOptions.IsQuery);
+            displayForm.SetLanguage(SupportedLanguage.SQL);
             // Skip the error display when there is no captured exception.
-            if (!String.IsNullOrEmpty(sqlCommand.ExceptionMessage)) {
-                f.SetExceptionMessage(sqlCommand.ExceptionMessage);
+            if (!String.IsNullOrEmpty(queryOptions.ExceptionMessage)) {
+                displayForm.SetExceptionMessage(queryOptions.ExceptionMessage);
             }
             
-            using (f) {
+            using (displayForm) {
                 
-                DialogResult result = windowService.ShowDialog(f);
+                DialogResult result = windowService.ShowDialog(displayForm);
  
                 // The edited text is sent back only when the debugger reports the value as
                 // replaceable and the user confirmed; otherwise the dialog result is discarded.
@@ -55,7 +55,7 @@ namespace IXDETO.CodeVisualizer.Visualizers {
                     Stream outgoingData = new MemoryStream();
                     BinaryFormatter formatter = new BinaryFormatter();
                     // Only the editor text is serialized, not the connection details.
-                    formatter.Serialize(outgoingData, f.SourceCodeText);
+                    formatter.Serialize(outgoingData, displayForm.SourceCodeText);
                     objectProvider.TransferData(outgoingData);
                 }
                 
