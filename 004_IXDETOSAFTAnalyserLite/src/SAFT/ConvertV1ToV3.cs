@@ -96,27 +96,27 @@ namespace IXDETO.SAFTAnalyserLite.SAFT
         /// Used for both ShipFrom and ShipTo. A null shipping point stays null, and a null address
         /// leaves Address null.
         /// </summary>
-        private static ShippingPointStructure GetInvoiceShip(IXDETO.SAFTAnalyserLite.Model.V1.ShippingPointStructure shipFromOld)
+        private static ShippingPointStructure GetInvoiceShip(IXDETO.SAFTAnalyserLite.Model.V1.ShippingPointStructure shippingPointOld)
         {
-            if (shipFromOld == null) return null;
+            if (shippingPointOld == null) return null;
             
             var ret = new ShippingPointStructure();
            
-            ret.DeliveryDate = shipFromOld.DeliveryDate;
-            ret.DeliveryDateSpecified = shipFromOld.DeliveryDateSpecified;
+            ret.DeliveryDate = shippingPointOld.DeliveryDate;
+            ret.DeliveryDateSpecified = shippingPointOld.DeliveryDateSpecified;
             // The current model allows several delivery IDs, but the old one allows a single ID,
             // so it becomes a one-element array. A null old ID gives { null }, not an empty array.
-            ret.DeliveryID = new string[] { shipFromOld.DeliveryID };
-            if (shipFromOld.Address != null)
+            ret.DeliveryID = new string[] { shippingPointOld.DeliveryID };
+            if (shippingPointOld.Address != null)
             {
                 ret.Address = new AddressStructure();
-                ret.Address.AddressDetail = shipFromOld.Address.AddressDetail;
-                ret.Address.BuildingNumber = shipFromOld.Address.BuildingNumber;
-                ret.Address.City = shipFromOld.Address.City;
-                ret.Address.Country = shipFromOld.Address.Country;
-                ret.Address.PostalCode = shipFromOld.Address.PostalCode;
-                ret.Address.Region = shipFromOld.Address.Region;
-                ret.Address.StreetName = shipFromOld.Address.StreetName;
+                ret.Address.AddressDetail = shippingPointOld.Address.AddressDetail;
+                ret.Address.BuildingNumber = shippingPointOld.Address.BuildingNumber;
+                ret.Address.City = shippingPointOld.Address.City;
+                ret.Address.Country = shippingPointOld.Address.Country;
+                ret.Address.PostalCode = shippingPointOld.Address.PostalCode;
+                ret.Address.Region = shippingPointOld.Address.Region;
+                ret.Address.StreetName = shippingPointOld.Address.StreetName;
             }                
             return ret;
         }

@@ -868,25 +868,25 @@ namespace IXDETO.SAFTAnalyserLite.SAFT
         /// <summary>
         /// Used for both ShipFrom and ShipTo. Address stays null when the old point has none.
         /// </summary>
-        private static Model.ShippingPointStructure GetShippingPoint(Model.V2.ShippingPointStructure shipFromOld)
+        private static Model.ShippingPointStructure GetShippingPoint(Model.V2.ShippingPointStructure shippingPointOld)
         {
-            if (shipFromOld == null)
+            if (shippingPointOld == null)
                 return null;
 
             Model.ShippingPointStructure result = new Model.ShippingPointStructure();
-            result.DeliveryDate = shipFromOld.DeliveryDate;
-            result.DeliveryDateSpecified = shipFromOld.DeliveryDateSpecified;
-            result.DeliveryID = shipFromOld.DeliveryID;
-            if (shipFromOld.Address != null)
+            result.DeliveryDate = shippingPointOld.DeliveryDate;
+            result.DeliveryDateSpecified = shippingPointOld.DeliveryDateSpecified;
+            result.DeliveryID = shippingPointOld.DeliveryID;
+            if (shippingPointOld.Address != null)
             {
                 result.Address = new IXDETO.SAFTAnalyserLite.Model.AddressStructure();
-                result.Address.AddressDetail = shipFromOld.Address.AddressDetail;
-                result.Address.BuildingNumber = shipFromOld.Address.BuildingNumber;
-                result.Address.City = shipFromOld.Address.City;
-                result.Address.Country = shipFromOld.Address.Country;
-                result.Address.PostalCode = shipFromOld.Address.PostalCode;
-                result.Address.Region = shipFromOld.Address.Region;
-                result.Address.StreetName = shipFromOld.Address.StreetName;
+                result.Address.AddressDetail = shippingPointOld.Address.AddressDetail;
+                result.Address.BuildingNumber = shippingPointOld.Address.BuildingNumber;
+                result.Address.City = shippingPointOld.Address.City;
+                result.Address.Country = shippingPointOld.Address.Country;
+                result.Address.PostalCode = shippingPointOld.Address.PostalCode;
+                result.Address.Region = shippingPointOld.Address.Region;
+                result.Address.StreetName = shippingPointOld.Address.StreetName;
             }
 
             return result;

@@ -7,15 +7,14 @@ namespace IXDETO.SAFTAnalyserLite.SAFT {
     public static class XmlSerializer {
 
         /// <summary>
-        /// The argument is opened as a file path, not parsed as XML text.
+        /// Reads the XML file at the given path into a T.
         /// </summary>
-        public static T Deserialize<T>(string xmlString) {
+        public static T Deserialize<T>(string fileName) {
             TextReader textReader = null;
             try {
-                textReader = new StreamReader(xmlString);
+                textReader = new StreamReader(fileName);
                 System.Xml.Serialization.XmlSerializer ser = new System.Xml.Serialization.XmlSerializer(typeof(T));
-                var result = (T)ser.Deserialize(textReader);
-                return result;
+                return (T)ser.Deserialize(textReader);
             }
             catch (Exception ex) {
                 // Errors are broadcast to the mediator and default(T) is returned, so callers get

@@ -5,16 +5,12 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Linq;
 using Cinch;
 using IXDETO.SAFTAnalyserLite.Model;
 using IXDETO.SAFTAnalyserLite.SAFT;
 using OfficeOpenXml;
 using IXDETO.SAFTAnalyserLite.ViewModels.Pane;
-using IXDETO.SAFTAnalyserLite.Model;
 using OfficeOpenXml.Table;
-using IXDETO.SAFTAnalyserLite.SAFT;
-using Cinch;
 
 namespace IXDETO.SAFTAnalyserLite.ViewModels
 {
@@ -250,7 +246,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
                 Ex.SaveAs(excelFile);
 
                 // show excel file 
-                Process Prc = Process.Start(excelFile.FullName);
+                Process.Start(excelFile.FullName);
             }
         }
     }

@@ -50,7 +50,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
         }
 
         [MediatorMessageSink("SAFT_FILE_OPENED")]
-        private void LoadInvoices(AuditFile saft)
+        private void LoadPayments(AuditFile saft)
         {
             // A file without source documents leaves the previous receipts in place.
             if (saft != null && saft.SourceDocuments != null)
@@ -223,7 +223,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
             set
             {
                 filtroDataInicio = value;
-                FilterInvoicesByDate();
+                FilterPaymentsByDate();
                 NotifyPropertyChanged(ObservableHelper.CreateArgs<PaymentsViewModel>(x => x.FiltroDataInicio));
             }
         }
@@ -237,7 +237,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
             set
             {
                 filtroDataFim = value;
-                FilterInvoicesByDate();
+                FilterPaymentsByDate();
                 NotifyPropertyChanged(ObservableHelper.CreateArgs<PaymentsViewModel>(x => x.FiltroDataFim));
             }
         }
@@ -246,7 +246,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
         /// Always filters the full receipt list from the loaded file, so any reference filter
         /// already applied is replaced.
         /// </summary>
-        private void FilterInvoicesByDate()
+        private void FilterPaymentsByDate()
         {
             if (Payments != null && Payments.Payment != null)
             {

@@ -52,10 +52,10 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels
         {
             if (!string.IsNullOrEmpty(pk) && this.TaxTable != null)
             {
-                IEnumerable<TaxTableEntry> ttef = this.TaxTable.Where(t => t.Pk.AreEqualIgnoreCase( pk));
-                if (ttef != null)
+                IEnumerable<TaxTableEntry> matches = this.TaxTable.Where(t => t.Pk.AreEqualIgnoreCase( pk));
+                if (matches != null)
                 {
-                    this.Tax = ttef.FirstOrDefault();
+                    this.Tax = matches.FirstOrDefault();
                 }
             }
         }

@@ -19,7 +19,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels.Tools
         private IOpenFileService openFileService;
         private string pemFileName;
 
-        private PaneLocation preferredLocation = new PaneLocation(){Location = "LeftPane"};
+        private PaneLocation preferredLocation = new PaneLocation(){Location = PaneLocation.LEFT};
         private bool isAutoHidden = true;
         private string pemText;
         private string rsaSetings;

@@ -88,7 +88,7 @@ namespace IXDETO.SAFTAnalyserLite.ViewModels.Tools
         /// Read as the docking hint for where this tool appears; the setter stores a new value
         /// without raising a change notice.
         /// </summary>
-        PaneLocation preferredLocation = new PaneLocation() { Location = "LeftPane" };
+        PaneLocation preferredLocation = new PaneLocation() { Location = PaneLocation.LEFT };
         public PaneLocation PreferredLocation
         {
             get { return preferredLocation; }
