@@ -397,7 +397,7 @@ namespace IXDETO.CodeVisualizer.Tests
                 Func<string, Action<Form>> type = entry => dialog =>
                 {
                     dialog.Controls.OfType<TextBox>().Single().Text = entry;
-                    ((Button)dialog.AcceptButton).PerformClick();
+                    dialog.AcceptButton.PerformClick();
                 };
                 ShowAnd(form, () =>
                 {

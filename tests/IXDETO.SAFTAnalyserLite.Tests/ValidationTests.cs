@@ -91,7 +91,7 @@ namespace IXDETO.SAFTAnalyserLite.Tests
                     "SHA1", Convert.FromBase64String(invoices[1].HashTest)));
             }
 
-            foreach (var i in invoices) i.Hash = i.HashTest;
+            foreach (var invoice in invoices) invoice.Hash = invoice.HashTest;
             documents.WorkingDocuments.WorkDocument[0].Hash = documents.WorkingDocuments.WorkDocument[0].HashTest;
             documents.MovementOfGoods.StockMovement[0].Hash = documents.MovementOfGoods.StockMovement[0].HashTest;
             analyser.ValidateHash();
